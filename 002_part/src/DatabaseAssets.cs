@@ -1974,7 +1974,7 @@ public class DatabaseAssets : MonoBehaviour
 
         // Records that the default database has been written. This happens only after the flush
         // above.
-        Database.SetSystemEvent(SystemEvent.SYSTEM_EVENT_DATABASE_INIT, "DATABASE_INIT");
+        Database.SetSystemEvent(GameEntities.SystemEvent.SYSTEM_EVENT_DATABASE_INIT, "DATABASE_INIT");
 
         Debug.Log ("Saved Database Assets " + DateTime.Now);
 	}

@@ -3,7 +3,6 @@ using System;
 using UnityEngine;
 using GameEntities;
 using InternalEntities;
-using Thinksquirrel.CShatterDLL;
 
 public class GameModeGarage : GameModeBase
 {

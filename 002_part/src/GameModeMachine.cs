@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using LibEtcPlugin;
-using com.flurry.android;
 using GameEntities;
 
 /// <summary>
@@ -227,7 +225,7 @@ public class GameModeMachine : MonoBehaviour
 	{
 		get
 		{
-			return instance.loading;
+			return Instance.loading;
 		}
 	}
 	/// <summary>
@@ -292,6 +290,8 @@ public class GameModeMachine : MonoBehaviour
 		loading.GetComponent<Menu>().Visibility = true;
 		
 		Database.Open();
+		if (!Database.ExistSystemEvent("DATABASE_INIT")) DatabaseAssets.Apply();
+		if (Database.Profile == null) Database.CreateProfile("Player");
 		
 		SystemProperty language;
 		Database.GetSystemProperty(Database.SystemPropertyEnum .Language, out language);
@@ -599,6 +599,14 @@ public class GameModeMachine : MonoBehaviour
 			update();
 		}
 		#endregion
+	}
+	
+	private void OnGUI()
+	{
+		if (onGui != null)
+		{
+			onGui();
+		}
 	}
 	
 	private void FixedUpdate()

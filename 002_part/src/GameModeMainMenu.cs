@@ -256,6 +256,7 @@ public class GameModeMainMenu : GameModeBase {
 		
 		MainMenu.Instance.btnExit.AddInputDelegate(ExitDelegate);
 		currentInput.AddInputDelegate(InputDelegate);
+		currentInput.AddSwipeDelegate(OnSwipe);
         Vector3 originWorld = UICameraOrtho.Instance.camera.ScreenToWorldPoint(Vector3.zero);
 
         this.LoadTrucks();

@@ -5,7 +5,7 @@ public class UIDrag : Menu
 	#region Components
 
     public UIVS versus;
-    public UILights dragLights;
+    public UIDragLights dragLights;
     public UIDragSplits dragSplits;
     public UVTimerText split;
 

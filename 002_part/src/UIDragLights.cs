@@ -193,6 +193,18 @@ public class UIDragLights : Menu
 	}
 
 	/// <summary>
+	/// Puts out every light and description and forgets the race's staging.
+	/// </summary>
+	public void Reset()
+	{
+		CancelInvoke("PreStageDelayed");
+		stageInfo = new StageInfo();
+		foreach (UIButton btn in leftLights) btn.Hide(true);
+		foreach (UIButton btn in rightLights) btn.Hide(true);
+		foreach (SpriteText text in descriptions) text.Hide(true);
+	}
+	
+	/// <summary>
 	/// Replaces any previous listener; only one delegate is kept.
 	/// </summary>
 	public void AddLightChangedDelegate(OnLightChanged del)

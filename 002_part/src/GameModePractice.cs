@@ -1,0 +1,9 @@
+/// <summary>
+/// Free practice on a level.
+/// </summary>
+public class GameModePractice : GameModeEvent
+{
+	public GameModePractice(int level, bool championship) : base(level, championship)
+	{
+	}
+}

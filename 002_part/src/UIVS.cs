@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The versus banner of the drag HUD.
+/// </summary>
+public class UIVS : MonoBehaviour
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A time shown on the drag HUD.
+/// </summary>
+public class UVTimerText : SpriteText
+{
+}

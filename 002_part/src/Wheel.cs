@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// One wheel, with the place it rests at.
+/// </summary>
+public class Wheel : MonoBehaviour
+{
+	public Transform originalPositionTransform;
+}

@@ -1,0 +1,210 @@
+// Stand-in for Unity's Component and Behaviour: a part of a GameObject that forwards name, tag and
+// GetComponent* to it, and the enabled switch; not the engine.
+using System;
+
+namespace UnityEngine
+{
+	public class Component : Object
+	{
+		private GameObject owner;
+
+		/// <summary>
+		/// Set while it is being destroyed, so OnDisable/OnDestroy run once.
+		/// </summary>
+		internal bool dying;
+
+		internal void Bind(GameObject go)
+		{
+			owner = go;
+		}
+
+		public GameObject gameObject
+		{
+			get
+			{
+				return owner;
+			}
+		}
+
+		public Transform transform
+		{
+			get
+			{
+				return owner is null ? null : owner.transform;
+			}
+		}
+
+		internal override string GetName()
+		{
+			return owner is null ? base.GetName() : owner.name;
+		}
+
+		internal override void SetName(string value)
+		{
+			if (owner is null)
+			{
+				base.SetName(value);
+			}
+			else
+			{
+				owner.name = value;
+			}
+		}
+
+		public string tag
+		{
+			get
+			{
+				return owner.tag;
+			}
+			set
+			{
+				owner.tag = value;
+			}
+		}
+
+		public bool CompareTag(string tag)
+		{
+			return owner.CompareTag(tag);
+		}
+
+		public Component GetComponent(Type type)
+		{
+			return owner.GetComponent(type);
+		}
+
+		public T GetComponent<T>()
+		{
+			return owner.GetComponent<T>();
+		}
+
+		public Component GetComponent(string type)
+		{
+			return owner.GetComponent(type);
+		}
+
+		public Component[] GetComponents(Type type)
+		{
+			return owner.GetComponents(type);
+		}
+
+		public T[] GetComponents<T>()
+		{
+			return owner.GetComponents<T>();
+		}
+
+		public Component GetComponentInChildren(Type type)
+		{
+			return owner.GetComponentInChildren(type);
+		}
+
+		public T GetComponentInChildren<T>()
+		{
+			return owner.GetComponentInChildren<T>();
+		}
+
+		public T GetComponentInChildren<T>(bool includeInactive)
+		{
+			return owner.GetComponentInChildren<T>(includeInactive);
+		}
+
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+		{
+			return owner.GetComponentsInChildren(type, includeInactive);
+		}
+
+		public Component[] GetComponentsInChildren(Type type)
+		{
+			return owner.GetComponentsInChildren(type);
+		}
+
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+		{
+			return owner.GetComponentsInChildren<T>(includeInactive);
+		}
+
+		public T GetComponentInParent<T>()
+		{
+			return owner.GetComponentInParent<T>();
+		}
+
+		[Obsolete("Use GetComponent<Camera>() instead.")]
+		public Camera camera
+		{
+			get
+			{
+				return owner.GetComponent<Camera>();
+			}
+		}
+
+		[Obsolete("Use GetComponent<Renderer>() instead.")]
+		public Renderer renderer
+		{
+			get
+			{
+				return owner.GetComponent<Renderer>();
+			}
+		}
+
+		[Obsolete("Use GetComponent<Collider>() instead.")]
+		public Collider collider
+		{
+			get
+			{
+				return owner.GetComponent<Collider>();
+			}
+		}
+
+		[Obsolete("Use GetComponent<Rigidbody>() instead.")]
+		public Rigidbody rigidbody
+		{
+			get
+			{
+				return owner.GetComponent<Rigidbody>();
+			}
+		}
+
+		[Obsolete("Use GetComponent<Light>() instead.")]
+		public Light light
+		{
+			get
+			{
+				return owner.GetComponent<Light>();
+			}
+		}
+	}
+
+	public class Behaviour : Component
+	{
+		private bool isEnabled = true;
+
+		/// <summary>
+		/// A disabled behaviour gets no Update, LateUpdate, FixedUpdate or OnGUI; switching it runs
+		/// OnEnable/OnDisable when its object is active.
+		/// </summary>
+		public bool enabled
+		{
+			get
+			{
+				return isEnabled;
+			}
+			set
+			{
+				if (isEnabled == value)
+				{
+					return;
+				}
+				isEnabled = value;
+				Engine.EnabledChanged(this);
+			}
+		}
+
+		public bool isActiveAndEnabled
+		{
+			get
+			{
+				return isEnabled && !(gameObject is null) && gameObject.activeInHierarchy;
+			}
+		}
+	}
+}

@@ -1,0 +1,91 @@
+// Stand-in for Unity's Debug: log lines written to standard output, safe from any thread (a
+// finalizer logs); not the engine.
+using System;
+
+namespace UnityEngine
+{
+	public static class Debug
+	{
+		private static readonly object sync = new object();
+
+		/// <summary>
+		/// False unless the host or a test says otherwise.
+		/// </summary>
+		public static bool isDebugBuild { get; set; }
+
+		private static void Write(string line)
+		{
+			lock (sync)
+			{
+				Console.Out.WriteLine(line);
+				Console.Out.Flush();
+			}
+		}
+
+		private static string Text(object message)
+		{
+			return message is null ? "Null" : message.ToString();
+		}
+
+		public static void Log(object message)
+		{
+			Write(Text(message));
+		}
+
+		public static void Log(object message, Object context)
+		{
+			Write(Text(message));
+		}
+
+		public static void LogFormat(string format, params object[] args)
+		{
+			Write(string.Format(format, args));
+		}
+
+		public static void LogWarning(object message)
+		{
+			Write("Warning: " + Text(message));
+		}
+
+		public static void LogWarning(object message, Object context)
+		{
+			LogWarning(message);
+		}
+
+		public static void LogError(object message)
+		{
+			Write("Error: " + Text(message));
+		}
+
+		public static void LogError(object message, Object context)
+		{
+			LogError(message);
+		}
+
+		public static void LogException(Exception exception)
+		{
+			Write("Exception: " + Text(exception));
+		}
+
+		public static void LogException(Exception exception, Object context)
+		{
+			LogException(exception);
+		}
+
+		public static void DrawLine(Vector3 start, Vector3 end)
+		{
+		}
+
+		public static void DrawLine(Vector3 start, Vector3 end, Color color)
+		{
+		}
+
+		public static void DrawRay(Vector3 start, Vector3 dir)
+		{
+		}
+
+		public static void Break()
+		{
+		}
+	}
+}

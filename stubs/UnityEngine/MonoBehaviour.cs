@@ -1,0 +1,60 @@
+// Stand-in for Unity's MonoBehaviour: the base of the game's scripts, whose messages (Awake, Start,
+// Update...) the Engine class calls by name, plus Invoke on scaled time; not the engine.
+namespace UnityEngine
+{
+	public class MonoBehaviour : Behaviour
+	{
+		/// <summary>
+		/// Awake has run (it runs once, when the object is first active in the scene).
+		/// </summary>
+		internal bool awoken;
+
+		/// <summary>
+		/// Start has run.
+		/// </summary>
+		internal bool started;
+
+		/// <summary>
+		/// OnEnable has run with no OnDisable since: the behaviour takes part in the frame.
+		/// </summary>
+		internal bool running;
+
+		/// <summary>
+		/// Calls the named instance method (any access level) after delay seconds of scaled time.
+		/// </summary>
+		public void Invoke(string methodName, float time)
+		{
+			Engine.AddInvoke(this, methodName, time, -1f);
+		}
+
+		public void InvokeRepeating(string methodName, float time, float repeatRate)
+		{
+			Engine.AddInvoke(this, methodName, time, repeatRate);
+		}
+
+		public void CancelInvoke()
+		{
+			Engine.CancelInvokes(this, null);
+		}
+
+		public void CancelInvoke(string methodName)
+		{
+			Engine.CancelInvokes(this, methodName);
+		}
+
+		public bool IsInvoking()
+		{
+			return Engine.IsInvoking(this, null);
+		}
+
+		public bool IsInvoking(string methodName)
+		{
+			return Engine.IsInvoking(this, methodName);
+		}
+
+		public static void print(object message)
+		{
+			Debug.Log(message);
+		}
+	}
+}

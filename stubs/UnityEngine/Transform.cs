@@ -1,0 +1,535 @@
+// Stand-in for Unity's Transform: a real parent/child tree of local position, rotation and scale
+// composed into world poses; not the engine.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum Space
+	{
+		World = 0,
+		Self = 1
+	}
+
+	public class Transform : Component, IEnumerable
+	{
+		private Vector3 localPos = Vector3.zero;
+		private Quaternion localRot = Quaternion.identity;
+		private Vector3 localScl = Vector3.one;
+		private Transform parentTransform;
+		internal readonly List<Transform> children = new List<Transform>();
+
+		internal Transform()
+		{
+		}
+
+		#region local pose
+
+		public Vector3 localPosition
+		{
+			get
+			{
+				return localPos;
+			}
+			set
+			{
+				localPos = value;
+			}
+		}
+
+		public Quaternion localRotation
+		{
+			get
+			{
+				return localRot;
+			}
+			set
+			{
+				localRot = value.normalized;
+			}
+		}
+
+		public Vector3 localScale
+		{
+			get
+			{
+				return localScl;
+			}
+			set
+			{
+				localScl = value;
+			}
+		}
+
+		public Vector3 localEulerAngles
+		{
+			get
+			{
+				return localRot.eulerAngles;
+			}
+			set
+			{
+				localRot = Quaternion.Euler(value);
+			}
+		}
+
+		#endregion
+
+		#region world pose
+
+		public Vector3 position
+		{
+			get
+			{
+				return parentTransform is null ? localPos : parentTransform.TransformPoint(localPos);
+			}
+			set
+			{
+				localPos = parentTransform is null ? value : parentTransform.InverseTransformPoint(value);
+			}
+		}
+
+		public Quaternion rotation
+		{
+			get
+			{
+				return parentTransform is null ? localRot : parentTransform.rotation * localRot;
+			}
+			set
+			{
+				localRot = parentTransform is null ? value.normalized : (Quaternion.Inverse(parentTransform.rotation) * value).normalized;
+			}
+		}
+
+		public Vector3 eulerAngles
+		{
+			get
+			{
+				return rotation.eulerAngles;
+			}
+			set
+			{
+				rotation = Quaternion.Euler(value);
+			}
+		}
+
+		/// <summary>
+		/// The product of the scales up the tree (rotation between levels is not taken into account).
+		/// </summary>
+		public Vector3 lossyScale
+		{
+			get
+			{
+				return parentTransform is null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl);
+			}
+		}
+
+		public Vector3 right
+		{
+			get
+			{
+				return rotation * Vector3.right;
+			}
+			set
+			{
+				rotation = Quaternion.FromToRotation(Vector3.right, value);
+			}
+		}
+
+		public Vector3 up
+		{
+			get
+			{
+				return rotation * Vector3.up;
+			}
+			set
+			{
+				rotation = Quaternion.FromToRotation(Vector3.up, value);
+			}
+		}
+
+		public Vector3 forward
+		{
+			get
+			{
+				return rotation * Vector3.forward;
+			}
+			set
+			{
+				rotation = Quaternion.LookRotation(value);
+			}
+		}
+
+		public Vector3 TransformPoint(Vector3 p)
+		{
+			Vector3 inParent = localPos + localRot * Vector3.Scale(localScl, p);
+			return parentTransform is null ? inParent : parentTransform.TransformPoint(inParent);
+		}
+
+		public Vector3 TransformPoint(float x, float y, float z)
+		{
+			return TransformPoint(new Vector3(x, y, z));
+		}
+
+		public Vector3 InverseTransformPoint(Vector3 p)
+		{
+			Vector3 inParent = parentTransform is null ? p : parentTransform.InverseTransformPoint(p);
+			Vector3 unrotated = Quaternion.Inverse(localRot) * (inParent - localPos);
+			return new Vector3(SafeDivide(unrotated.x, localScl.x), SafeDivide(unrotated.y, localScl.y), SafeDivide(unrotated.z, localScl.z));
+		}
+
+		public Vector3 InverseTransformPoint(float x, float y, float z)
+		{
+			return InverseTransformPoint(new Vector3(x, y, z));
+		}
+
+		public Vector3 TransformDirection(Vector3 direction)
+		{
+			return rotation * direction;
+		}
+
+		public Vector3 InverseTransformDirection(Vector3 direction)
+		{
+			return Quaternion.Inverse(rotation) * direction;
+		}
+
+		private static float SafeDivide(float a, float b)
+		{
+			return b == 0f ? 0f : a / b;
+		}
+
+		#endregion
+
+		#region moving
+
+		public void Translate(Vector3 translation)
+		{
+			Translate(translation, Space.Self);
+		}
+
+		public void Translate(Vector3 translation, Space relativeTo)
+		{
+			if (relativeTo == Space.World)
+			{
+				position += translation;
+			}
+			else
+			{
+				position += TransformDirection(translation);
+			}
+		}
+
+		public void Translate(float x, float y, float z)
+		{
+			Translate(new Vector3(x, y, z), Space.Self);
+		}
+
+		public void Translate(float x, float y, float z, Space relativeTo)
+		{
+			Translate(new Vector3(x, y, z), relativeTo);
+		}
+
+		public void Rotate(Vector3 eulerAngles)
+		{
+			Rotate(eulerAngles, Space.Self);
+		}
+
+		public void Rotate(Vector3 eulerAngles, Space relativeTo)
+		{
+			Quaternion q = Quaternion.Euler(eulerAngles);
+			if (relativeTo == Space.Self)
+			{
+				localRotation = localRot * q;
+			}
+			else
+			{
+				rotation = q * rotation;
+			}
+		}
+
+		public void Rotate(float xAngle, float yAngle, float zAngle)
+		{
+			Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
+		}
+
+		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
+		{
+			Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
+		}
+
+		public void Rotate(Vector3 axis, float angle)
+		{
+			Rotate(axis, angle, Space.Self);
+		}
+
+		public void Rotate(Vector3 axis, float angle, Space relativeTo)
+		{
+			Quaternion q = Quaternion.AngleAxis(angle, axis);
+			if (relativeTo == Space.Self)
+			{
+				localRotation = localRot * q;
+			}
+			else
+			{
+				rotation = q * rotation;
+			}
+		}
+
+		/// <summary>
+		/// Turns the transform so its +z axis points at the world position.
+		/// </summary>
+		public void LookAt(Vector3 worldPosition)
+		{
+			LookAt(worldPosition, Vector3.up);
+		}
+
+		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+		{
+			Vector3 direction = worldPosition - position;
+			if (direction.sqrMagnitude < 1e-12f)
+			{
+				return;
+			}
+			rotation = Quaternion.LookRotation(direction, worldUp);
+		}
+
+		public void LookAt(Transform target)
+		{
+			if (!(target is null))
+			{
+				LookAt(target.position, Vector3.up);
+			}
+		}
+
+		public void LookAt(Transform target, Vector3 worldUp)
+		{
+			if (!(target is null))
+			{
+				LookAt(target.position, worldUp);
+			}
+		}
+
+		#endregion
+
+		#region hierarchy
+
+		/// <summary>
+		/// Setting the parent keeps the world position, rotation and (roughly) scale.
+		/// </summary>
+		public Transform parent
+		{
+			get
+			{
+				return parentTransform;
+			}
+			set
+			{
+				SetParent(value, true);
+			}
+		}
+
+		public void SetParent(Transform newParent)
+		{
+			SetParent(newParent, true);
+		}
+
+		public void SetParent(Transform newParent, bool worldPositionStays)
+		{
+			if (ReferenceEquals(newParent, parentTransform))
+			{
+				return;
+			}
+			for (Transform t = newParent; !(t is null); t = t.parentTransform)
+			{
+				if (ReferenceEquals(t, this))
+				{
+					Debug.LogError("Cannot make " + name + " a child of itself or of one of its children.");
+					return;
+				}
+			}
+
+			Vector3 worldPosition = position;
+			Quaternion worldRotation = rotation;
+			Vector3 worldScale = lossyScale;
+
+			if (!(parentTransform is null))
+			{
+				parentTransform.children.Remove(this);
+			}
+			parentTransform = newParent;
+			if (!(newParent is null))
+			{
+				newParent.children.Add(this);
+			}
+
+			if (worldPositionStays)
+			{
+				position = worldPosition;
+				rotation = worldRotation;
+				if (newParent is null)
+				{
+					localScl = worldScale;
+				}
+				else
+				{
+					Vector3 p = newParent.lossyScale;
+					localScl = new Vector3(SafeDivide(worldScale.x, p.x), SafeDivide(worldScale.y, p.y), SafeDivide(worldScale.z, p.z));
+				}
+			}
+
+			if (!(gameObject is null))
+			{
+				Engine.RefreshActivation(gameObject);
+			}
+		}
+
+		/// <summary>
+		/// Detaches without touching poses or activation; used when the object is destroyed.
+		/// </summary>
+		internal void Unlink()
+		{
+			if (!(parentTransform is null))
+			{
+				parentTransform.children.Remove(this);
+				parentTransform = null;
+			}
+		}
+
+		public Transform root
+		{
+			get
+			{
+				Transform t = this;
+				while (!(t.parentTransform is null))
+				{
+					t = t.parentTransform;
+				}
+				return t;
+			}
+		}
+
+		public int childCount
+		{
+			get
+			{
+				return children.Count;
+			}
+		}
+
+		public Transform GetChild(int index)
+		{
+			if (index < 0 || index >= children.Count)
+			{
+				throw new UnityException("Transform child out of bounds");
+			}
+			return children[index];
+		}
+
+		public int GetSiblingIndex()
+		{
+			return parentTransform is null ? Engine.RootIndex(gameObject) : parentTransform.children.IndexOf(this);
+		}
+
+		public void SetSiblingIndex(int index)
+		{
+			if (parentTransform is null)
+			{
+				return;
+			}
+			List<Transform> list = parentTransform.children;
+			list.Remove(this);
+			list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
+		}
+
+		public void SetAsFirstSibling()
+		{
+			SetSiblingIndex(0);
+		}
+
+		public void SetAsLastSibling()
+		{
+			SetSiblingIndex(int.MaxValue);
+		}
+
+		public void DetachChildren()
+		{
+			foreach (Transform child in children.ToArray())
+			{
+				child.SetParent(null, true);
+			}
+		}
+
+		public bool IsChildOf(Transform parent)
+		{
+			for (Transform t = this; !(t is null); t = t.parentTransform)
+			{
+				if (ReferenceEquals(t, parent))
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// A direct child by name, or a path "a/b" walked through children; inactive children count.
+		/// </summary>
+		public Transform Find(string name)
+		{
+			if (name is null)
+			{
+				return null;
+			}
+			Transform t = this;
+			foreach (string part in name.Split('/'))
+			{
+				if (part.Length == 0)
+				{
+					continue;
+				}
+				Transform next = null;
+				foreach (Transform child in t.children)
+				{
+					if (child.name == part)
+					{
+						next = child;
+						break;
+					}
+				}
+				if (next is null)
+				{
+					return null;
+				}
+				t = next;
+			}
+			return t;
+		}
+
+		public Transform FindChild(string name)
+		{
+			return Find(name);
+		}
+
+		/// <summary>
+		/// Enumerates the direct children (a snapshot, so the loop may reparent them).
+		/// </summary>
+		public IEnumerator GetEnumerator()
+		{
+			return children.ToArray().GetEnumerator();
+		}
+
+		#endregion
+	}
+
+	public class UnityException : Exception
+	{
+		public UnityException()
+		{
+		}
+
+		public UnityException(string message) : base(message)
+		{
+		}
+	}
+}
