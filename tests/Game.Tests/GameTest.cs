@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -20,6 +21,35 @@ public abstract class GameTest : IDisposable
 		Sqo.Siaqodb.ResetCache();
 		Engine.Reset();
 		Delayed.RemoveAll();
+		GameModeMainMenu.state = GameModeMainMenu.GameModeMainMenuState.Truck;
+		typeof(Store).GetField("OnProductListReceived", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		Store.editorPurchaseResult = Store.StoreResultEnum.Failed;
+	}
+
+	/// <summary>
+	/// Starts the game as the player does and runs frames until the main menu takes taps.
+	/// </summary>
+	protected static void StartGame()
+	{
+		Program.StartScene();
+		Engine.Frames(30);
+	}
+
+	/// <summary>
+	/// Taps the visible control of that name, as the player's `tap`, then runs half a second.
+	/// </summary>
+	protected static void Tap(string name)
+	{
+		IUIObject control = UIManager.FindControl(name);
+		Assert.True(control != null, "no visible control " + name);
+		UIManager.instance.Tap(control);
+		Engine.Frames(30);
+	}
+
+	protected static void Key(KeyCode key)
+	{
+		Input.ReleaseKey(key);
+		Engine.Frames(30);
 	}
 
 	public void Dispose()

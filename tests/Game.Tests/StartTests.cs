@@ -6,8 +6,7 @@ public class StartTests : GameTest
 	[Fact]
 	public void FreshStartOpensTheMainMenuAndKeepsTheProfile()
 	{
-		Program.StartScene();
-		Engine.Frames(30);
+		StartGame();
 
 		Assert.IsType<GameModeMainMenu>(GameModeMachine.Instance.Mode);
 		Assert.Null(MenuLoading.Instance);
