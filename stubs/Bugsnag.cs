@@ -49,23 +49,6 @@ public class Bugsnag : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The kept value of that tab and attribute, or null.
-	/// </summary>
-	public static string GetFromTab(string tab, string attribute)
-	{
-		lock (tabs)
-		{
-			Dictionary<string, string> t;
-			string value;
-			if (tabs.TryGetValue(tab, out t) && t.TryGetValue(attribute, out value))
-			{
-				return value;
-			}
-			return null;
-		}
-	}
-
-	/// <summary>
 	/// No screen is captured; the call is only logged.
 	/// </summary>
 	public static void Screenshot()
