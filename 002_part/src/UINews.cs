@@ -16,6 +16,8 @@ public class UINews : Menu
 			instance = Generator.UI.CreateImmediate("ui_news", "GameModeMainMenu", "ui_news", null, Vector3.zero, Quaternion.identity).GetComponent<UINews>();
 		}
 		instance.Visibility = true;
+		// The main menu leaves Escape to this screen (and the controls screen) while it is open.
+		GameModeMainMenu.state = GameModeMainMenu.GameModeMainMenuState.None;
 	}
 	
 	/// <summary>
@@ -23,6 +25,10 @@ public class UINews : Menu
 	/// </summary>
 	public static void Cancel()
 	{
+		if (GameModeMainMenu.state == GameModeMainMenu.GameModeMainMenuState.None)
+		{
+			GameModeMainMenu.state = GameModeMainMenu.GameModeMainMenuState.Truck;
+		}
 		if (instance != null)
 		{
 			Destroy(instance.gameObject);
@@ -42,6 +48,7 @@ public class UINews : Menu
 		{
 			SoundManager.Play("TAP");
 			Visibility = false;
+			GameModeMainMenu.state = GameModeMainMenu.GameModeMainMenuState.Truck;
 		}
 	}
 }

@@ -20,6 +20,8 @@ public class UIOptions : Menu
 			instance = Generator.UI.CreateImmediate("ui_options", "GameModeMainMenu", "ui_options", null, Vector3.zero, Quaternion.identity).GetComponent<UIOptions>();
 		}
 		instance.Visibility = true;
+		// The main menu leaves Escape to this screen (and the controls screen) while it is open.
+		GameModeMainMenu.state = GameModeMainMenu.GameModeMainMenuState.None;
 	}
 	
 	public override void Awake()
@@ -45,6 +47,7 @@ public class UIOptions : Menu
 		{
 			SoundManager.Play("TAP");
 			Visibility = false;
+			GameModeMainMenu.state = GameModeMainMenu.GameModeMainMenuState.Truck;
 		}
 	}
 }
