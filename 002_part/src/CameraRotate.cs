@@ -80,6 +80,7 @@ public class CameraRotate : CameraBase
         }
 
         UIManager.instance.AddMouseTouchPtrListener(BlockingUI);
+        started = true;
     }
 
     public override void Reset()
