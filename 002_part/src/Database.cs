@@ -936,6 +936,7 @@ public static class Database {
 		}
 		
 		GameEntities.UpgradeAttached g2 = new GameEntities.UpgradeAttached(truck, upgrade.OID, upgrade.type, upgrade.index);
+		g2.iapIdent = iapIdent;
 		SIAQODB.StoreObject(g2);
 		return true;
 	}
@@ -1257,6 +1258,7 @@ public static class Database {
 		int upgrade_oid = upgrade.OID;
 		GameEntities.UpgradeUnlocked truckUpgradeUnlocked = new GameEntities.UpgradeUnlocked(truck, upgrade_oid, upgrade.type, upgrade.index);
 		truckUpgradeUnlocked.iapIdent = iapIdent;
+		truckUpgradeUnlocked.unlockTime = GameModeMachine.time;
 		SIAQODB.StoreObject(truckUpgradeUnlocked);
 		return true;
 	}
@@ -1269,6 +1271,7 @@ public static class Database {
 		int upgrade_oid = upgrade.OID;
 		GameEntities.UpgradeUnlocked truckUpgradeUnlocked = new GameEntities.UpgradeUnlocked(truck, upgrade_oid, upgrade.type, upgrade.index);
 		truckUpgradeUnlocked.iapIdent = iapIdent;
+		truckUpgradeUnlocked.unlockTime = GameModeMachine.time;
 		SIAQODB.StoreObject(truckUpgradeUnlocked);
 		
 		// The threshold counts attached upgrades only, via FindTruckHorsePower, not everything
@@ -1287,6 +1290,7 @@ public static class Database {
 	public static bool SetUnlockedUpgrade(int truck, int upgrade_oid, int upgrade_type, int upgrade_index, int iapIdent) {
 		GameEntities.UpgradeUnlocked truckUpgradeUnlocked = new GameEntities.UpgradeUnlocked(truck, upgrade_oid, upgrade_type, upgrade_index);
 		truckUpgradeUnlocked.iapIdent = iapIdent;
+		truckUpgradeUnlocked.unlockTime = GameModeMachine.time;
 		SIAQODB.StoreObject(truckUpgradeUnlocked);
 		
 		if ( FindTruckHorsePower( truck ) > 1000 )

@@ -95,7 +95,8 @@ public class Store
 	{
 		GenericStoreProduct product = new GenericStoreProduct();
 		product.productIdentifier = id;
-		product.formattedPrice = price.ToString("c2");
+		// Dollar prices as the catalogue writes them ("$0.99"), whatever the machine's culture.
+		product.formattedPrice = "$" + price.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
 		products[id] = product;
 	}
 	
