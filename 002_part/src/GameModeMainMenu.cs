@@ -78,11 +78,11 @@ public class GameModeMainMenu : GameModeBase {
     public void InputDelegate(KeyCode key, InputBase.InputEvent evt) {
         if (evt == InputBase.InputEvent.Released && key == KeyCode.RightArrow) {
             this.selectedTruck.NextClamp();
-            LoadTruck(this.selectedTruck.Value);
+            GotoTruck(this.selectedTruck.Value);
         }
         else if (evt == InputBase.InputEvent.Released && key == KeyCode.LeftArrow) {
             this.selectedTruck.PreviousClamp();
-            LoadTruck(this.selectedTruck.Value);
+            GotoTruck(this.selectedTruck.Value);
         }
     }
 	
@@ -199,6 +199,7 @@ public class GameModeMainMenu : GameModeBase {
 	}
 	
 	public void RemoveAdsShow() {
+		MainMenu.Instance.removeAds.Visibility = !Database.GetIAPAvailable((int)Store.PRODUCT_ID.REMOVE_ADS);
 	}
 
 	/// <summary>
@@ -650,10 +651,9 @@ public class GameModeMainMenu : GameModeBase {
 					Scoring.ShowAchievements();
 					break;
             }
-			// Runs after every tapped button, including the back buttons that reshow the main
-			// view.
-			MainMenu.Instance.btnLeaderboard.Hide(true);
-			MainMenu.Instance.btnAchievements.Hide(true);
+			// Runs after every tapped button: shown on the truck view only.
+			MainMenu.Instance.btnLeaderboard.Hide(state != GameModeMainMenuState.Truck);
+			MainMenu.Instance.btnAchievements.Hide(state != GameModeMainMenuState.Truck);
         }
     }
 
