@@ -199,7 +199,9 @@ public class GameModeMainMenu : GameModeBase {
 	}
 	
 	public void RemoveAdsShow() {
-		MainMenu.Instance.removeAds.Visibility = !Database.GetIAPAvailable((int)Store.PRODUCT_ID.REMOVE_ADS);
+		if (MainMenu.Instance != null) {
+			MainMenu.Instance.removeAds.Visibility = !Database.GetIAPAvailable((int)Store.PRODUCT_ID.REMOVE_ADS);
+		}
 	}
 
 	/// <summary>
