@@ -22,6 +22,7 @@ public abstract class GameTest : IDisposable
 		Engine.Reset();
 		Delayed.RemoveAll();
 		GameModeMainMenu.state = GameModeMainMenu.GameModeMainMenuState.Truck;
+		GameModeMachine.time = 0f;
 		typeof(Store).GetField("OnProductListReceived", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Store.editorPurchaseResult = Store.StoreResultEnum.Failed;
 	}
