@@ -16,18 +16,15 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		string data = Environment.GetEnvironmentVariable("GAME_DATA") ?? Path.Combine(AppContext.BaseDirectory, "Data");
-		bool debug = false;
 		for (int i = 0; i < args.Length; i++)
 		{
 			if (args[i] == "--data" && i + 1 < args.Length) data = args[++i];
-			else if (args[i] == "--debug") debug = true;
+			else if (args[i] == "--debug") Debug.isDebugBuild = true;
 		}
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = Culture();
 		Directory.CreateDirectory(data);
 		Application.streamingAssetsPath = data;
 		Application.persistentDataPath = data;
-		Engine.Reset();
-		Debug.isDebugBuild = debug; // after Reset, which clears the flag
 		StartScene();
 		Run(SettleFrames);
 
