@@ -55,7 +55,9 @@ public abstract class GameTest : IDisposable
 
 	public void Dispose()
 	{
+		Exception[] errors = Engine.Exceptions.ToArray();
 		Engine.Reset();
 		Directory.Delete(data, true);
+		Assert.Empty(errors);
 	}
 }
