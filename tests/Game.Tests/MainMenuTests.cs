@@ -49,6 +49,11 @@ public class MainMenuTests : GameTest
 		Assert.Equal("Not enough cash", ConfirmTitle());
 		Tap("yes");
 		Assert.False(MainMenu.Instance.main.Visibility);
+		Tap("buy_back");
+		Assert.Equal("FIRESTONE 2010", MainMenu.Instance.truck_name.Text);
+		Assert.True(MainMenu.Instance.main.Visibility);
+		((GameModeMainMenu)GameModeMachine.Instance.Mode).Select(3);
+		Assert.Equal(3, Generator.Trucks.PlayerTruck.TruckInfo.OID);
 	}
 
 	static string ConfirmTitle()
