@@ -33,29 +33,6 @@ public abstract class EZAnimation
 	private float elapsed;
 	private bool started;
 
-	public ANIM_MODE Mode
-	{
-		get { return mode; }
-	}
-
-	public float Duration
-	{
-		get { return duration; }
-	}
-
-	public float Delay
-	{
-		get { return delay; }
-	}
-
-	/// <summary>
-	/// True once the delay is over and the animation has started.
-	/// </summary>
-	public bool Started
-	{
-		get { return started; }
-	}
-
 	/// <summary>
 	/// A paused animation keeps its place (delay included) until unpaused.
 	/// </summary>

@@ -29,14 +29,6 @@ public class EZAnimator : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// How many animations are waiting or running.
-	/// </summary>
-	public int Count
-	{
-		get { return animations.Count; }
-	}
-
 	void Awake()
 	{
 		if (s_instance == null)
@@ -127,14 +119,6 @@ public class EZAnimator : MonoBehaviour
 	public void Stop(object subject)
 	{
 		StopList(Matching(subject), false);
-	}
-
-	/// <summary>
-	/// Brings the animations of this subject to their final value, matching as Stop does.
-	/// </summary>
-	public void End(object subject)
-	{
-		StopList(Matching(subject), true);
 	}
 
 	private EZAnimation[] Matching(object subject)

@@ -34,22 +34,6 @@ public class UIButton : ControlBase
 	}
 
 	/// <summary>
-	/// The label's text, or the button's own text when it has no label.
-	/// </summary>
-	public string Text
-	{
-		get { return spriteText != null ? spriteText.Text : text; }
-		set
-		{
-			text = value;
-			if (spriteText != null)
-			{
-				spriteText.Text = value;
-			}
-		}
-	}
-
-	/// <summary>
 	/// Public and safe to call more than once, as the game calls it before setting a state.
 	/// </summary>
 	public void Start()

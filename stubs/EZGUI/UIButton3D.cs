@@ -12,16 +12,6 @@ public class UIButton3D : ControlBase
 
 	protected CONTROL_STATE state = CONTROL_STATE.NORMAL;
 
-	public CONTROL_STATE controlState
-	{
-		get { return state; }
-	}
-
-	public void SetControlState(CONTROL_STATE s)
-	{
-		state = s;
-	}
-
 	public override bool AcceptsInput
 	{
 		get { return base.AcceptsInput && state != CONTROL_STATE.DISABLED; }

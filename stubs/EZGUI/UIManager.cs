@@ -53,11 +53,6 @@ public class UIManager : MonoBehaviour
 		mouseTouchListeners += del;
 	}
 
-	public void RemoveMouseTouchPtrListener(PointerInfoDelegate del)
-	{
-		mouseTouchListeners -= del;
-	}
-
 	/// <summary>
 	/// Replaces all the listeners with this one; null removes them all.
 	/// </summary>

@@ -22,20 +22,4 @@ public class UIScrollList : MonoBehaviour
 	{
 		return items[index];
 	}
-
-	/// <summary>
-	/// Empties the list; with destroy, the items' GameObjects are destroyed as well.
-	/// </summary>
-	public void ClearList(bool destroy)
-	{
-		foreach (IUIListObject item in items)
-		{
-			item.Index = -1;
-			if (destroy)
-			{
-				Destroy(item.gameObject);
-			}
-		}
-		items.Clear();
-	}
 }

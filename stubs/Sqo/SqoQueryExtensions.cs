@@ -11,11 +11,6 @@ namespace Sqo
 	/// </summary>
 	public static class SqoQueryExtensions
 	{
-		public static ISqoQuery<T> Include<T>(this ISqoQuery<T> query, string path)
-		{
-			return query;
-		}
-		
 		public static IEnumerable<T> Include<T>(this IEnumerable<T> query, string path)
 		{
 			return query;

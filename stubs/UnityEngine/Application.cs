@@ -49,51 +49,7 @@ namespace UnityEngine
 			}
 		}
 
-		public static string dataPath
-		{
-			get
-			{
-				return AppContext.BaseDirectory;
-			}
-		}
-
-		public static string temporaryCachePath
-		{
-			get
-			{
-				return Path.GetTempPath();
-			}
-		}
-
 		public static int targetFrameRate { get; set; } = -1;
-
-		public static bool runInBackground { get; set; }
-
-		public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
-
-		public static bool isEditor
-		{
-			get
-			{
-				return false;
-			}
-		}
-
-		public static bool isPlaying
-		{
-			get
-			{
-				return true;
-			}
-		}
-
-		public static bool isMobilePlatform
-		{
-			get
-			{
-				return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
-			}
-		}
 
 		[Obsolete("This property is deprecated, please use LoadLevelAsync to detect if a specific scene is currently loading.")]
 		public static bool isLoadingLevel
@@ -103,16 +59,6 @@ namespace UnityEngine
 				return false;
 			}
 		}
-
-		public static string unityVersion
-		{
-			get
-			{
-				return "4.6.0f1";
-			}
-		}
-
-		public static string version { get; set; } = "1.0";
 
 		/// <summary>
 		/// Set by Quit(); the host ends its loop when it sees it.

@@ -9,101 +9,12 @@ namespace UnityEngine
 		public Texture mainTexture;
 		public Shader shader;
 		public Color color = Color.white;
-		public Vector2 mainTextureOffset = Vector2.zero;
-		public Vector2 mainTextureScale = Vector2.one;
-		public int renderQueue = 2000;
-
 		private readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 		private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 		private readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 
 		public Material()
 		{
-		}
-
-		public Material(Material source)
-		{
-			if (!(source is null))
-			{
-				name = source.name;
-				mainTexture = source.mainTexture;
-				shader = source.shader;
-				color = source.color;
-				mainTextureOffset = source.mainTextureOffset;
-				mainTextureScale = source.mainTextureScale;
-				renderQueue = source.renderQueue;
-				foreach (KeyValuePair<string, Color> pair in source.colors)
-				{
-					colors[pair.Key] = pair.Value;
-				}
-				foreach (KeyValuePair<string, float> pair in source.floats)
-				{
-					floats[pair.Key] = pair.Value;
-				}
-				foreach (KeyValuePair<string, Texture> pair in source.textures)
-				{
-					textures[pair.Key] = pair.Value;
-				}
-			}
-		}
-
-		public Material(Shader shader)
-		{
-			this.shader = shader;
-		}
-
-		public void SetColor(string propertyName, Color value)
-		{
-			if (propertyName == "_Color")
-			{
-				color = value;
-			}
-			colors[propertyName] = value;
-		}
-
-		public Color GetColor(string propertyName)
-		{
-			if (propertyName == "_Color")
-			{
-				return color;
-			}
-			Color c;
-			return colors.TryGetValue(propertyName, out c) ? c : Color.clear;
-		}
-
-		public void SetFloat(string propertyName, float value)
-		{
-			floats[propertyName] = value;
-		}
-
-		public float GetFloat(string propertyName)
-		{
-			float f;
-			return floats.TryGetValue(propertyName, out f) ? f : 0f;
-		}
-
-		public void SetTexture(string propertyName, Texture value)
-		{
-			if (propertyName == "_MainTex")
-			{
-				mainTexture = value;
-			}
-			textures[propertyName] = value;
-		}
-
-		public Texture GetTexture(string propertyName)
-		{
-			if (propertyName == "_MainTex")
-			{
-				return mainTexture;
-			}
-			Texture t;
-			return textures.TryGetValue(propertyName, out t) ? t : null;
-		}
-
-		public bool HasProperty(string propertyName)
-		{
-			return propertyName == "_Color" || propertyName == "_MainTex" || colors.ContainsKey(propertyName) || floats.ContainsKey(propertyName) || textures.ContainsKey(propertyName);
 		}
 	}
 
@@ -140,24 +51,6 @@ namespace UnityEngine
 
 	public class Mesh : Object
 	{
-		public Vector3[] vertices = new Vector3[0];
-		public int[] triangles = new int[0];
-		public Vector2[] uv = new Vector2[0];
-
-		public void Clear()
-		{
-			vertices = new Vector3[0];
-			triangles = new int[0];
-			uv = new Vector2[0];
-		}
-
-		public void RecalculateNormals()
-		{
-		}
-
-		public void RecalculateBounds()
-		{
-		}
 	}
 
 	public class Texture : Object
@@ -240,30 +133,7 @@ namespace UnityEngine
 			pixels[Index(x, y)] = color;
 		}
 
-		public Color GetPixel(int x, int y)
-		{
-			return pixels.Length == 0 ? Color.clear : pixels[Index(x, y)];
-		}
-
-		public Color[] GetPixels()
-		{
-			return (Color[])pixels.Clone();
-		}
-
-		public void SetPixels(Color[] colors)
-		{
-			if (colors is null)
-			{
-				return;
-			}
-			System.Array.Copy(colors, pixels, System.Math.Min(colors.Length, pixels.Length));
-		}
-
 		public void Apply()
-		{
-		}
-
-		public void Apply(bool updateMipmaps)
 		{
 		}
 

@@ -51,51 +51,9 @@ namespace UnityEngine
 			}
 		}
 
-		public string tag
-		{
-			get
-			{
-				return owner.tag;
-			}
-			set
-			{
-				owner.tag = value;
-			}
-		}
-
-		public bool CompareTag(string tag)
-		{
-			return owner.CompareTag(tag);
-		}
-
-		public Component GetComponent(Type type)
-		{
-			return owner.GetComponent(type);
-		}
-
 		public T GetComponent<T>()
 		{
 			return owner.GetComponent<T>();
-		}
-
-		public Component GetComponent(string type)
-		{
-			return owner.GetComponent(type);
-		}
-
-		public Component[] GetComponents(Type type)
-		{
-			return owner.GetComponents(type);
-		}
-
-		public T[] GetComponents<T>()
-		{
-			return owner.GetComponents<T>();
-		}
-
-		public Component GetComponentInChildren(Type type)
-		{
-			return owner.GetComponentInChildren(type);
 		}
 
 		public T GetComponentInChildren<T>()
@@ -103,29 +61,9 @@ namespace UnityEngine
 			return owner.GetComponentInChildren<T>();
 		}
 
-		public T GetComponentInChildren<T>(bool includeInactive)
-		{
-			return owner.GetComponentInChildren<T>(includeInactive);
-		}
-
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-		{
-			return owner.GetComponentsInChildren(type, includeInactive);
-		}
-
-		public Component[] GetComponentsInChildren(Type type)
-		{
-			return owner.GetComponentsInChildren(type);
-		}
-
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			return owner.GetComponentsInChildren<T>(includeInactive);
-		}
-
-		public T GetComponentInParent<T>()
-		{
-			return owner.GetComponentInParent<T>();
 		}
 
 		[Obsolete("Use GetComponent<Camera>() instead.")]
@@ -196,14 +134,6 @@ namespace UnityEngine
 				}
 				isEnabled = value;
 				Engine.EnabledChanged(this);
-			}
-		}
-
-		public bool isActiveAndEnabled
-		{
-			get
-			{
-				return isEnabled && !(gameObject is null) && gameObject.activeInHierarchy;
 			}
 		}
 	}

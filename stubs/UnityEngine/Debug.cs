@@ -32,60 +32,14 @@ namespace UnityEngine
 			Write(Text(message));
 		}
 
-		public static void Log(object message, Object context)
-		{
-			Write(Text(message));
-		}
-
-		public static void LogFormat(string format, params object[] args)
-		{
-			Write(string.Format(format, args));
-		}
-
 		public static void LogWarning(object message)
 		{
 			Write("Warning: " + Text(message));
 		}
 
-		public static void LogWarning(object message, Object context)
-		{
-			LogWarning(message);
-		}
-
 		public static void LogError(object message)
 		{
 			Write("Error: " + Text(message));
-		}
-
-		public static void LogError(object message, Object context)
-		{
-			LogError(message);
-		}
-
-		public static void LogException(Exception exception)
-		{
-			Write("Exception: " + Text(exception));
-		}
-
-		public static void LogException(Exception exception, Object context)
-		{
-			LogException(exception);
-		}
-
-		public static void DrawLine(Vector3 start, Vector3 end)
-		{
-		}
-
-		public static void DrawLine(Vector3 start, Vector3 end, Color color)
-		{
-		}
-
-		public static void DrawRay(Vector3 start, Vector3 dir)
-		{
-		}
-
-		public static void Break()
-		{
 		}
 	}
 }

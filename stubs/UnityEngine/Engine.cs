@@ -109,31 +109,6 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Every live object in creation order, active or not.
-		/// </summary>
-		public static IEnumerable<GameObject> All
-		{
-			get
-			{
-				return LiveObjects();
-			}
-		}
-
-		internal static int RootIndex(GameObject go)
-		{
-			int i = 0;
-			foreach (GameObject root in Roots)
-			{
-				if (ReferenceEquals(root, go))
-				{
-					return i;
-				}
-				i++;
-			}
-			return -1;
-		}
-
-		/// <summary>
 		/// GameObjects (when the type allows) and components of the type, on live objects that are
 		/// active in the hierarchy, in creation order.
 		/// </summary>
@@ -571,18 +546,6 @@ namespace UnityEngine
 		internal static void CancelInvokes(MonoBehaviour target, string method)
 		{
 			invokes.RemoveAll(p => ReferenceEquals(p.target, target) && (method is null || p.method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour target, string method)
-		{
-			foreach (PendingInvoke p in invokes)
-			{
-				if (ReferenceEquals(p.target, target) && (method is null || p.method == method))
-				{
-					return true;
-				}
-			}
-			return false;
 		}
 
 		private static void RunInvokes()

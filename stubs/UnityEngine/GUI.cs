@@ -83,68 +83,14 @@ namespace UnityEngine
 			return content is null ? string.Empty : content.text;
 		}
 
-		public static void Box(Rect position, string text)
-		{
-			Record("box", text);
-		}
-
 		public static void Box(Rect position, string text, GUIStyle style)
 		{
 			Record("box", text);
 		}
 
-		public static void Box(Rect position, GUIContent content)
-		{
-			Record("box", TextOf(content));
-		}
-
-		public static void Box(Rect position, GUIContent content, GUIStyle style)
-		{
-			Record("box", TextOf(content));
-		}
-
-		public static void Label(Rect position, string text)
-		{
-			Record("label", text);
-		}
-
-		public static void Label(Rect position, string text, GUIStyle style)
-		{
-			Record("label", text);
-		}
-
-		public static void Label(Rect position, GUIContent content)
-		{
-			Record("label", TextOf(content));
-		}
-
-		public static void Label(Rect position, GUIContent content, GUIStyle style)
-		{
-			Record("label", TextOf(content));
-		}
-
 		public static bool Button(Rect position, string text)
 		{
 			return RecordButton(text);
-		}
-
-		public static bool Button(Rect position, string text, GUIStyle style)
-		{
-			return RecordButton(text);
-		}
-
-		public static bool Button(Rect position, GUIContent content)
-		{
-			return RecordButton(TextOf(content));
-		}
-
-		public static bool Button(Rect position, GUIContent content, GUIStyle style)
-		{
-			return RecordButton(TextOf(content));
-		}
-
-		public static void DrawTexture(Rect position, Texture image)
-		{
 		}
 	}
 
@@ -155,36 +101,7 @@ namespace UnityEngine
 			GUI.Record("label", text);
 		}
 
-		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options)
-		{
-			GUI.Record("label", text);
-		}
-
-		public static void Box(string text, params GUILayoutOption[] options)
-		{
-			GUI.Record("box", text);
-		}
-
-		public static void Box(string text, GUIStyle style, params GUILayoutOption[] options)
-		{
-			GUI.Record("box", text);
-		}
-
-		public static bool Button(string text, params GUILayoutOption[] options)
-		{
-			return GUI.RecordButton(text);
-		}
-
-		public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options)
-		{
-			return GUI.RecordButton(text);
-		}
-
 		public static void BeginArea(Rect screenRect)
-		{
-		}
-
-		public static void BeginArea(Rect screenRect, GUIStyle style)
 		{
 		}
 
@@ -200,20 +117,11 @@ namespace UnityEngine
 			return scrollPosition;
 		}
 
-		public static Vector2 BeginScrollView(Vector2 scrollPosition, GUIStyle style, params GUILayoutOption[] options)
-		{
-			return scrollPosition;
-		}
-
 		public static void EndScrollView()
 		{
 		}
 
 		public static void BeginVertical(params GUILayoutOption[] options)
-		{
-		}
-
-		public static void BeginVertical(GUIStyle style, params GUILayoutOption[] options)
 		{
 		}
 
@@ -225,147 +133,30 @@ namespace UnityEngine
 		{
 		}
 
-		public static void BeginHorizontal(GUIStyle style, params GUILayoutOption[] options)
-		{
-		}
-
 		public static void EndHorizontal()
 		{
-		}
-
-		public static void Space(float pixels)
-		{
-		}
-
-		public static void FlexibleSpace()
-		{
-		}
-
-		public static GUILayoutOption Width(float width)
-		{
-			return new GUILayoutOption("Width", width);
-		}
-
-		public static GUILayoutOption Height(float height)
-		{
-			return new GUILayoutOption("Height", height);
-		}
-
-		public static GUILayoutOption MinWidth(float minWidth)
-		{
-			return new GUILayoutOption("MinWidth", minWidth);
-		}
-
-		public static GUILayoutOption MaxWidth(float maxWidth)
-		{
-			return new GUILayoutOption("MaxWidth", maxWidth);
-		}
-
-		public static GUILayoutOption MinHeight(float minHeight)
-		{
-			return new GUILayoutOption("MinHeight", minHeight);
-		}
-
-		public static GUILayoutOption MaxHeight(float maxHeight)
-		{
-			return new GUILayoutOption("MaxHeight", maxHeight);
-		}
-
-		public static GUILayoutOption ExpandWidth(bool expand)
-		{
-			return new GUILayoutOption("ExpandWidth", expand);
-		}
-
-		public static GUILayoutOption ExpandHeight(bool expand)
-		{
-			return new GUILayoutOption("ExpandHeight", expand);
 		}
 	}
 
 	public sealed class GUILayoutOption
 	{
-		public readonly string type;
-		public readonly object value;
-
-		public GUILayoutOption(string type, object value)
-		{
-			this.type = type;
-			this.value = value;
-		}
 	}
 
 	public class GUIStyleState
 	{
 		public Texture2D background;
-		public Color textColor = Color.black;
 	}
 
 	public class GUIStyle
 	{
 		public GUIStyleState normal = new GUIStyleState();
-		public GUIStyleState hover = new GUIStyleState();
-		public GUIStyleState active = new GUIStyleState();
-		public string name = string.Empty;
-		public int fontSize;
-		public bool wordWrap;
-
 		public GUIStyle()
 		{
-		}
-
-		public GUIStyle(GUIStyle other)
-		{
-			if (other != null)
-			{
-				normal.background = other.normal.background;
-				normal.textColor = other.normal.textColor;
-				name = other.name;
-				fontSize = other.fontSize;
-				wordWrap = other.wordWrap;
-			}
-		}
-
-		public static GUIStyle none
-		{
-			get
-			{
-				return new GUIStyle();
-			}
 		}
 	}
 
 	public class GUIContent
 	{
 		public string text = string.Empty;
-		public Texture image;
-		public string tooltip = string.Empty;
-
-		public GUIContent()
-		{
-		}
-
-		public GUIContent(string text)
-		{
-			this.text = text ?? string.Empty;
-		}
-
-		public GUIContent(string text, Texture image)
-		{
-			this.text = text ?? string.Empty;
-			this.image = image;
-		}
-
-		public GUIContent(Texture image)
-		{
-			this.image = image;
-		}
-
-		public static GUIContent none
-		{
-			get
-			{
-				return new GUIContent();
-			}
-		}
 	}
 }

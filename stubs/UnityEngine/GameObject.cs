@@ -28,20 +28,8 @@ namespace UnityEngine
 		/// </summary>
 		internal ViewBuilder.View view;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name) : this(name, true)
 		{
-		}
-
-		public GameObject(string name, params Type[] components) : this(name, true)
-		{
-			foreach (Type t in components)
-			{
-				AddComponent(t);
-			}
 		}
 
 		internal GameObject(string name, bool joinScene)
@@ -94,11 +82,6 @@ namespace UnityEngine
 			{
 				objectTag = value ?? "Untagged";
 			}
-		}
-
-		public bool CompareTag(string tag)
-		{
-			return objectTag == tag;
 		}
 
 		#region activation
@@ -165,36 +148,6 @@ namespace UnityEngine
 			return (T)(object)GetComponent(typeof(T));
 		}
 
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in components)
-			{
-				if (!c.destroyed && c.GetType().Name == type)
-				{
-					return c;
-				}
-			}
-			return null;
-		}
-
-		public Component[] GetComponents(Type type)
-		{
-			List<Component> found = new List<Component>();
-			foreach (Component c in components)
-			{
-				if (!c.destroyed && type.IsAssignableFrom(c.GetType()))
-				{
-					found.Add(c);
-				}
-			}
-			return found.ToArray();
-		}
-
-		public T[] GetComponents<T>()
-		{
-			return ToTyped<T>(GetComponents(typeof(T)));
-		}
-
 		/// <summary>
 		/// Searches this object, then its descendants depth-first in child order.
 		/// </summary>
@@ -207,19 +160,9 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component GetComponentInChildren(Type type)
-		{
-			return GetComponentInChildren(type, false);
-		}
-
 		public T GetComponentInChildren<T>()
 		{
 			return (T)(object)GetComponentInChildren(typeof(T), false);
-		}
-
-		public T GetComponentInChildren<T>(bool includeInactive)
-		{
-			return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
 		}
 
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
@@ -227,32 +170,9 @@ namespace UnityEngine
 			return new List<Component>(Engine.ComponentsInChildren(this, type, includeInactive)).ToArray();
 		}
 
-		public Component[] GetComponentsInChildren(Type type)
-		{
-			return GetComponentsInChildren(type, false);
-		}
-
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			return ToTyped<T>(GetComponentsInChildren(typeof(T), includeInactive));
-		}
-
-		public T GetComponentInParent<T>()
-		{
-			Transform t = ownTransform;
-			while (!(t is null))
-			{
-				if (t.gameObject.activeInHierarchy)
-				{
-					Component c = t.gameObject.GetComponent(typeof(T));
-					if (!(c is null))
-					{
-						return (T)(object)c;
-					}
-				}
-				t = t.parent;
-			}
-			return default(T);
 		}
 
 		internal static T[] ToTyped<T>(Component[] found)
@@ -362,36 +282,6 @@ namespace UnityEngine
 				}
 			}
 			return null;
-		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			return FindGameObjectWithTag(tag);
-		}
-
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			foreach (GameObject go in Engine.LiveObjects())
-			{
-				if (go.tag == tag && go.activeInHierarchy)
-				{
-					return go;
-				}
-			}
-			return null;
-		}
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> found = new List<GameObject>();
-			foreach (GameObject go in Engine.LiveObjects())
-			{
-				if (go.tag == tag && go.activeInHierarchy)
-				{
-					found.Add(go);
-				}
-			}
-			return found.ToArray();
 		}
 
 		#endregion

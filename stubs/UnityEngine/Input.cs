@@ -16,16 +16,6 @@ namespace UnityEngine
 
 		#region reading
 
-		public static bool GetKey(KeyCode key)
-		{
-			return held.Contains(key);
-		}
-
-		public static bool GetKeyDown(KeyCode key)
-		{
-			return pressed.Contains(key);
-		}
-
 		public static bool GetKeyUp(KeyCode key)
 		{
 			return released.Contains(key);
@@ -55,27 +45,6 @@ namespace UnityEngine
 			return axisName != null && axes.TryGetValue(axisName, out v) ? v : 0f;
 		}
 
-		public static float GetAxisRaw(string axisName)
-		{
-			return GetAxis(axisName);
-		}
-
-		public static bool anyKey
-		{
-			get
-			{
-				return held.Count > 0 || mouseHeld[0] || mouseHeld[1] || mouseHeld[2];
-			}
-		}
-
-		public static bool anyKeyDown
-		{
-			get
-			{
-				return pressed.Count > 0 || mousePressed[0] || mousePressed[1] || mousePressed[2];
-			}
-		}
-
 		private static bool InRange(int button)
 		{
 			return button >= 0 && button < mouseHeld.Length;
@@ -92,19 +61,6 @@ namespace UnityEngine
 		public static DeviceOrientation deviceOrientation { get; set; }
 
 		public static Vector3 acceleration { get; set; }
-
-		public static bool multiTouchEnabled { get; set; }
-
-		/// <summary>
-		/// The key goes down: GetKeyDown during the next frame, GetKey until it is released.
-		/// </summary>
-		public static void PressKey(KeyCode key)
-		{
-			if (held.Add(key))
-			{
-				pressed.Add(key);
-			}
-		}
 
 		/// <summary>
 		/// The key comes up: GetKeyUp is true during the next frame only (whether or not it was held).

@@ -19,30 +19,6 @@ namespace UnityEngine
 
 		private int mask;
 
-		public int value
-		{
-			get
-			{
-				return mask;
-			}
-			set
-			{
-				mask = value;
-			}
-		}
-
-		public static implicit operator int(LayerMask layerMask)
-		{
-			return layerMask.mask;
-		}
-
-		public static implicit operator LayerMask(int intVal)
-		{
-			LayerMask m = new LayerMask();
-			m.mask = intVal;
-			return m;
-		}
-
 		/// <summary>
 		/// The built-in names and "Wall", "TruckBody1", "UI3D" have fixed layers; any other name gets a
 		/// stable layer in 11..31 derived from its characters.
@@ -64,32 +40,6 @@ namespace UnityEngine
 				hash = (hash ^ c) * 16777619;
 			}
 			return 11 + (int)(hash % 21);
-		}
-
-		public static string LayerToName(int layer)
-		{
-			foreach (KeyValuePair<string, int> pair in layers)
-			{
-				if (pair.Value == layer)
-				{
-					return pair.Key;
-				}
-			}
-			return string.Empty;
-		}
-
-		public static int GetMask(params string[] layerNames)
-		{
-			int m = 0;
-			foreach (string n in layerNames)
-			{
-				int layer = NameToLayer(n);
-				if (layer >= 0)
-				{
-					m |= 1 << layer;
-				}
-			}
-			return m;
 		}
 	}
 }

@@ -45,11 +45,6 @@ namespace UnityEngine
 			objectName = value ?? string.Empty;
 		}
 
-		public int GetInstanceID()
-		{
-			return instanceId;
-		}
-
 		public override string ToString()
 		{
 			return name + " (" + GetType().FullName + ")";
@@ -128,26 +123,9 @@ namespace UnityEngine
 			Engine.DestroyNow(obj);
 		}
 
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-		{
-			DestroyImmediate(obj);
-		}
-
-		public static void DontDestroyOnLoad(Object target)
-		{
-		}
-
 		#endregion
 
 		#region instantiate
-
-		/// <summary>
-		/// Builds a live copy of a view loaded by Resources.Load, at the view's own root pose.
-		/// </summary>
-		public static Object Instantiate(Object original)
-		{
-			return ViewBuilder.Instantiate(original, false, Vector3.zero, Quaternion.identity);
-		}
 
 		/// <summary>
 		/// Builds a live copy of a view loaded by Resources.Load with its root at the given world pose.
@@ -155,11 +133,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			return ViewBuilder.Instantiate(original, true, position, rotation);
-		}
-
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			return (T)Instantiate((Object)original);
 		}
 
 		#endregion
@@ -173,11 +146,6 @@ namespace UnityEngine
 				return o;
 			}
 			return null;
-		}
-
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			return (T)FindObjectOfType(typeof(T));
 		}
 
 		/// <summary>
@@ -195,11 +163,6 @@ namespace UnityEngine
 				array.SetValue(found[i], i);
 			}
 			return (Object[])array;
-		}
-
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			return (T[])FindObjectsOfType(typeof(T));
 		}
 
 		#endregion

@@ -99,31 +99,6 @@ namespace UnityEngine
 			s.strings.Remove(key);
 		}
 
-		public static void SetInt(string key, int value)
-		{
-			lock (sync)
-			{
-				Store s = Current;
-				Remove(s, key);
-				s.ints[key] = value;
-				Write();
-			}
-		}
-
-		public static int GetInt(string key, int defaultValue)
-		{
-			lock (sync)
-			{
-				int v;
-				return Current.ints.TryGetValue(key, out v) ? v : defaultValue;
-			}
-		}
-
-		public static int GetInt(string key)
-		{
-			return GetInt(key, 0);
-		}
-
 		public static void SetFloat(string key, float value)
 		{
 			lock (sync)
@@ -144,11 +119,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static float GetFloat(string key)
-		{
-			return GetFloat(key, 0f);
-		}
-
 		public static void SetString(string key, string value)
 		{
 			lock (sync)
@@ -156,39 +126,6 @@ namespace UnityEngine
 				Store s = Current;
 				Remove(s, key);
 				s.strings[key] = value ?? string.Empty;
-				Write();
-			}
-		}
-
-		public static string GetString(string key, string defaultValue)
-		{
-			lock (sync)
-			{
-				string v;
-				return Current.strings.TryGetValue(key, out v) ? v : defaultValue;
-			}
-		}
-
-		public static string GetString(string key)
-		{
-			return GetString(key, string.Empty);
-		}
-
-		public static bool HasKey(string key)
-		{
-			lock (sync)
-			{
-				Store s = Current;
-				return s.ints.ContainsKey(key) || s.floats.ContainsKey(key) || s.strings.ContainsKey(key);
-			}
-		}
-
-		public static void DeleteKey(string key)
-		{
-			lock (sync)
-			{
-				Store s = Current;
-				Remove(s, key);
 				Write();
 			}
 		}
@@ -201,15 +138,6 @@ namespace UnityEngine
 				s.ints.Clear();
 				s.floats.Clear();
 				s.strings.Clear();
-				Write();
-			}
-		}
-
-		public static void Save()
-		{
-			lock (sync)
-			{
-				Store s = Current;
 				Write();
 			}
 		}

@@ -7,8 +7,6 @@ namespace UnityEngine
 {
 	public struct Quaternion : IEquatable<Quaternion>
 	{
-		public const float kEpsilon = 1E-06f;
-
 		public float x;
 		public float y;
 		public float z;
@@ -27,26 +25,6 @@ namespace UnityEngine
 			get
 			{
 				return new Quaternion(0f, 0f, 0f, 1f);
-			}
-		}
-
-		public float this[int index]
-		{
-			get
-			{
-				switch (index)
-				{
-					case 0:
-						return x;
-					case 1:
-						return y;
-					case 2:
-						return z;
-					case 3:
-						return w;
-					default:
-						throw new IndexOutOfRangeException("Invalid Quaternion index!");
-				}
 			}
 		}
 
@@ -163,18 +141,6 @@ namespace UnityEngine
 			return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(half));
 		}
 
-		public void ToAngleAxis(out float angle, out Vector3 axis)
-		{
-			Quaternion q = normalized;
-			if (q.w < 0f)
-			{
-				q = new Quaternion(-q.x, -q.y, -q.z, -q.w);
-			}
-			angle = (float)(2.0 * Math.Acos(Math.Min(1.0, q.w)) * 180.0 / Math.PI);
-			double s = Math.Sqrt(Math.Max(0.0, 1.0 - q.w * q.w));
-			axis = s < 1e-6 ? Vector3.right : new Vector3((float)(q.x / s), (float)(q.y / s), (float)(q.z / s));
-		}
-
 		/// <summary>
 		/// A rotation whose +z looks along forward with +y as close to upwards as possible.
 		/// </summary>
@@ -198,16 +164,6 @@ namespace UnityEngine
 			r = r.normalized;
 			Vector3 u = Vector3.Cross(f, r);
 			return FromBasis(r, u, f);
-		}
-
-		public static Quaternion LookRotation(Vector3 forward)
-		{
-			return LookRotation(forward, Vector3.up);
-		}
-
-		public void SetLookRotation(Vector3 view)
-		{
-			this = LookRotation(view);
 		}
 
 		public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
@@ -291,58 +247,6 @@ namespace UnityEngine
 			return new Quaternion(-rotation.x / n, -rotation.y / n, -rotation.z / n, rotation.w / n);
 		}
 
-		public static float Dot(Quaternion a, Quaternion b)
-		{
-			return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-		}
-
-		/// <summary>
-		/// The angle in degrees between two rotations.
-		/// </summary>
-		public static float Angle(Quaternion a, Quaternion b)
-		{
-			float dot = Math.Min(Math.Abs(Dot(a, b)), 1f);
-			return dot > 0.999999f ? 0f : (float)(Math.Acos(dot) * 2.0 * 180.0 / Math.PI);
-		}
-
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-		{
-			return SlerpUnclamped(a, b, Mathf.Clamp01(t));
-		}
-
-		public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
-		{
-			double dot = Dot(a, b);
-			if (dot < 0)
-			{
-				b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-				dot = -dot;
-			}
-			if (dot > 0.9995)
-			{
-				return LerpUnclamped(a, b, t);
-			}
-			double theta = Math.Acos(Math.Min(1.0, dot));
-			double sin = Math.Sin(theta);
-			double wa = Math.Sin((1 - t) * theta) / sin;
-			double wb = Math.Sin(t * theta) / sin;
-			return new Quaternion(
-				(float)(a.x * wa + b.x * wb),
-				(float)(a.y * wa + b.y * wb),
-				(float)(a.z * wa + b.z * wb),
-				(float)(a.w * wa + b.w * wb)).normalized;
-		}
-
-		public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			if (Dot(a, b) < 0f)
-			{
-				b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-			}
-			return LerpUnclamped(a, b, t);
-		}
-
 		private static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t)
 		{
 			return new Quaternion(
@@ -350,16 +254,6 @@ namespace UnityEngine
 				a.y + (b.y - a.y) * t,
 				a.z + (b.z - a.z) * t,
 				a.w + (b.w - a.w) * t).normalized;
-		}
-
-		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-		{
-			float angle = Angle(from, to);
-			if (angle == 0f)
-			{
-				return to;
-			}
-			return SlerpUnclamped(from, to, Math.Min(1f, maxDegreesDelta / angle));
 		}
 
 		public static Quaternion operator *(Quaternion a, Quaternion b)
@@ -392,19 +286,6 @@ namespace UnityEngine
 				(1f - (yy + zz)) * point.x + (xy - wz) * point.y + (xz + wy) * point.z,
 				(xy + wz) * point.x + (1f - (xx + zz)) * point.y + (yz - wx) * point.z,
 				(xz - wy) * point.x + (yz + wx) * point.y + (1f - (xx + yy)) * point.z);
-		}
-
-		/// <summary>
-		/// Unity's ==: true when the rotations are (nearly) the same.
-		/// </summary>
-		public static bool operator ==(Quaternion a, Quaternion b)
-		{
-			return Dot(a, b) > 0.999999f;
-		}
-
-		public static bool operator !=(Quaternion a, Quaternion b)
-		{
-			return !(a == b);
 		}
 
 		#endregion

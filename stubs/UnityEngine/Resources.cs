@@ -66,18 +66,9 @@ namespace UnityEngine
 			return Load(path);
 		}
 
-		public static T Load<T>(string path) where T : Object
-		{
-			return (T)Load(path, typeof(T));
-		}
-
 		public static AsyncOperation UnloadUnusedAssets()
 		{
 			return null;
-		}
-
-		public static void UnloadAsset(Object assetToUnload)
-		{
 		}
 
 		internal static void ClearCache()
@@ -88,20 +79,5 @@ namespace UnityEngine
 
 	public class AsyncOperation
 	{
-		public bool isDone
-		{
-			get
-			{
-				return true;
-			}
-		}
-
-		public float progress
-		{
-			get
-			{
-				return 1f;
-			}
-		}
 	}
 }

@@ -31,26 +31,8 @@ namespace UnityEngine
 			}
 		}
 
-		public static float dpi
-		{
-			get
-			{
-				return 160f;
-			}
-		}
-
 		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
 
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-
-		public static bool autorotateToPortrait { get; set; }
-
-		public static bool autorotateToPortraitUpsideDown { get; set; }
-
-		public static bool autorotateToLandscapeLeft { get; set; } = true;
-
-		public static bool autorotateToLandscapeRight { get; set; } = true;
-
-		public static bool fullScreen { get; set; } = true;
 	}
 }

@@ -38,22 +38,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static string graphicsDeviceVendor
-		{
-			get
-			{
-				return "None";
-			}
-		}
-
-		public static string graphicsDeviceVersion
-		{
-			get
-			{
-				return "None";
-			}
-		}
-
 		public static int graphicsDeviceID
 		{
 			get
@@ -75,22 +59,6 @@ namespace UnityEngine
 			get
 			{
 				return RuntimeInformation.OSDescription ?? "Unknown";
-			}
-		}
-
-		public static string processorType
-		{
-			get
-			{
-				return RuntimeInformation.ProcessArchitecture.ToString();
-			}
-		}
-
-		public static int processorCount
-		{
-			get
-			{
-				return Environment.ProcessorCount;
 			}
 		}
 

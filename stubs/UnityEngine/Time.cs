@@ -24,17 +24,7 @@ namespace UnityEngine
 
 		public static float fixedTime { get; internal set; }
 
-		public static float smoothDeltaTime
-		{
-			get
-			{
-				return deltaTime;
-			}
-		}
-
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-
-		public static float maximumDeltaTime { get; set; } = 0.3333333f;
 
 		public static float timeScale { get; set; } = 1f;
 
@@ -48,14 +38,6 @@ namespace UnityEngine
 			get
 			{
 				return (float)clock.Elapsed.TotalSeconds;
-			}
-		}
-
-		public static float timeSinceLevelLoad
-		{
-			get
-			{
-				return time;
 			}
 		}
 

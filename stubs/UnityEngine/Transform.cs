@@ -62,18 +62,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector3 localEulerAngles
-		{
-			get
-			{
-				return localRot.eulerAngles;
-			}
-			set
-			{
-				localRot = Quaternion.Euler(value);
-			}
-		}
-
 		#endregion
 
 		#region world pose
@@ -137,39 +125,10 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector3 up
-		{
-			get
-			{
-				return rotation * Vector3.up;
-			}
-			set
-			{
-				rotation = Quaternion.FromToRotation(Vector3.up, value);
-			}
-		}
-
-		public Vector3 forward
-		{
-			get
-			{
-				return rotation * Vector3.forward;
-			}
-			set
-			{
-				rotation = Quaternion.LookRotation(value);
-			}
-		}
-
 		public Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 inParent = localPos + localRot * Vector3.Scale(localScl, p);
 			return parentTransform is null ? inParent : parentTransform.TransformPoint(inParent);
-		}
-
-		public Vector3 TransformPoint(float x, float y, float z)
-		{
-			return TransformPoint(new Vector3(x, y, z));
 		}
 
 		public Vector3 InverseTransformPoint(Vector3 p)
@@ -177,21 +136,6 @@ namespace UnityEngine
 			Vector3 inParent = parentTransform is null ? p : parentTransform.InverseTransformPoint(p);
 			Vector3 unrotated = Quaternion.Inverse(localRot) * (inParent - localPos);
 			return new Vector3(SafeDivide(unrotated.x, localScl.x), SafeDivide(unrotated.y, localScl.y), SafeDivide(unrotated.z, localScl.z));
-		}
-
-		public Vector3 InverseTransformPoint(float x, float y, float z)
-		{
-			return InverseTransformPoint(new Vector3(x, y, z));
-		}
-
-		public Vector3 TransformDirection(Vector3 direction)
-		{
-			return rotation * direction;
-		}
-
-		public Vector3 InverseTransformDirection(Vector3 direction)
-		{
-			return Quaternion.Inverse(rotation) * direction;
 		}
 
 		private static float SafeDivide(float a, float b)
@@ -202,38 +146,6 @@ namespace UnityEngine
 		#endregion
 
 		#region moving
-
-		public void Translate(Vector3 translation)
-		{
-			Translate(translation, Space.Self);
-		}
-
-		public void Translate(Vector3 translation, Space relativeTo)
-		{
-			if (relativeTo == Space.World)
-			{
-				position += translation;
-			}
-			else
-			{
-				position += TransformDirection(translation);
-			}
-		}
-
-		public void Translate(float x, float y, float z)
-		{
-			Translate(new Vector3(x, y, z), Space.Self);
-		}
-
-		public void Translate(float x, float y, float z, Space relativeTo)
-		{
-			Translate(new Vector3(x, y, z), relativeTo);
-		}
-
-		public void Rotate(Vector3 eulerAngles)
-		{
-			Rotate(eulerAngles, Space.Self);
-		}
 
 		public void Rotate(Vector3 eulerAngles, Space relativeTo)
 		{
@@ -251,29 +163,6 @@ namespace UnityEngine
 		public void Rotate(float xAngle, float yAngle, float zAngle)
 		{
 			Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
-		}
-
-		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
-		{
-			Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
-		}
-
-		public void Rotate(Vector3 axis, float angle)
-		{
-			Rotate(axis, angle, Space.Self);
-		}
-
-		public void Rotate(Vector3 axis, float angle, Space relativeTo)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			if (relativeTo == Space.Self)
-			{
-				localRotation = localRot * q;
-			}
-			else
-			{
-				rotation = q * rotation;
-			}
 		}
 
 		/// <summary>
@@ -294,22 +183,6 @@ namespace UnityEngine
 			rotation = Quaternion.LookRotation(direction, worldUp);
 		}
 
-		public void LookAt(Transform target)
-		{
-			if (!(target is null))
-			{
-				LookAt(target.position, Vector3.up);
-			}
-		}
-
-		public void LookAt(Transform target, Vector3 worldUp)
-		{
-			if (!(target is null))
-			{
-				LookAt(target.position, worldUp);
-			}
-		}
-
 		#endregion
 
 		#region hierarchy
@@ -327,11 +200,6 @@ namespace UnityEngine
 			{
 				SetParent(value, true);
 			}
-		}
-
-		public void SetParent(Transform newParent)
-		{
-			SetParent(newParent, true);
 		}
 
 		public void SetParent(Transform newParent, bool worldPositionStays)
@@ -409,69 +277,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int childCount
-		{
-			get
-			{
-				return children.Count;
-			}
-		}
-
-		public Transform GetChild(int index)
-		{
-			if (index < 0 || index >= children.Count)
-			{
-				throw new UnityException("Transform child out of bounds");
-			}
-			return children[index];
-		}
-
-		public int GetSiblingIndex()
-		{
-			return parentTransform is null ? Engine.RootIndex(gameObject) : parentTransform.children.IndexOf(this);
-		}
-
-		public void SetSiblingIndex(int index)
-		{
-			if (parentTransform is null)
-			{
-				return;
-			}
-			List<Transform> list = parentTransform.children;
-			list.Remove(this);
-			list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
-		}
-
-		public void SetAsFirstSibling()
-		{
-			SetSiblingIndex(0);
-		}
-
-		public void SetAsLastSibling()
-		{
-			SetSiblingIndex(int.MaxValue);
-		}
-
-		public void DetachChildren()
-		{
-			foreach (Transform child in children.ToArray())
-			{
-				child.SetParent(null, true);
-			}
-		}
-
-		public bool IsChildOf(Transform parent)
-		{
-			for (Transform t = this; !(t is null); t = t.parentTransform)
-			{
-				if (ReferenceEquals(t, parent))
-				{
-					return true;
-				}
-			}
-			return false;
-		}
-
 		/// <summary>
 		/// A direct child by name, or a path "a/b" walked through children; inactive children count.
 		/// </summary>
@@ -506,11 +311,6 @@ namespace UnityEngine
 			return t;
 		}
 
-		public Transform FindChild(string name)
-		{
-			return Find(name);
-		}
-
 		/// <summary>
 		/// Enumerates the direct children (a snapshot, so the loop may reparent them).
 		/// </summary>
@@ -524,12 +324,5 @@ namespace UnityEngine
 
 	public class UnityException : Exception
 	{
-		public UnityException()
-		{
-		}
-
-		public UnityException(string message) : base(message)
-		{
-		}
 	}
 }

@@ -19,48 +19,6 @@ namespace UnityEngine
 			this.z = z;
 		}
 
-		public Vector3(float x, float y)
-		{
-			this.x = x;
-			this.y = y;
-			this.z = 0f;
-		}
-
-		public float this[int index]
-		{
-			get
-			{
-				switch (index)
-				{
-					case 0:
-						return x;
-					case 1:
-						return y;
-					case 2:
-						return z;
-					default:
-						throw new IndexOutOfRangeException("Invalid Vector3 index!");
-				}
-			}
-			set
-			{
-				switch (index)
-				{
-					case 0:
-						x = value;
-						break;
-					case 1:
-						y = value;
-						break;
-					case 2:
-						z = value;
-						break;
-					default:
-						throw new IndexOutOfRangeException("Invalid Vector3 index!");
-				}
-			}
-		}
-
 		public static Vector3 zero
 		{
 			get
@@ -85,22 +43,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static Vector3 down
-		{
-			get
-			{
-				return new Vector3(0f, -1f, 0f);
-			}
-		}
-
-		public static Vector3 left
-		{
-			get
-			{
-				return new Vector3(-1f, 0f, 0f);
-			}
-		}
-
 		public static Vector3 right
 		{
 			get
@@ -114,14 +56,6 @@ namespace UnityEngine
 			get
 			{
 				return new Vector3(0f, 0f, 1f);
-			}
-		}
-
-		public static Vector3 back
-		{
-			get
-			{
-				return new Vector3(0f, 0f, -1f);
 			}
 		}
 
@@ -149,27 +83,10 @@ namespace UnityEngine
 			}
 		}
 
-		public void Normalize()
-		{
-			this = Normalize(this);
-		}
-
-		public void Set(float newX, float newY, float newZ)
-		{
-			x = newX;
-			y = newY;
-			z = newZ;
-		}
-
 		public static Vector3 Normalize(Vector3 value)
 		{
 			float m = value.magnitude;
 			return m > kEpsilon ? value / m : zero;
-		}
-
-		public static float Distance(Vector3 a, Vector3 b)
-		{
-			return (a - b).magnitude;
 		}
 
 		public static float Dot(Vector3 a, Vector3 b)
@@ -185,78 +102,6 @@ namespace UnityEngine
 		public static Vector3 Scale(Vector3 a, Vector3 b)
 		{
 			return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-		}
-
-		public void Scale(Vector3 scale)
-		{
-			x *= scale.x;
-			y *= scale.y;
-			z *= scale.z;
-		}
-
-		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-		}
-
-		public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t)
-		{
-			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-		}
-
-		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-		{
-			Vector3 d = target - current;
-			float m = d.magnitude;
-			if (m <= maxDistanceDelta || m == 0f)
-			{
-				return target;
-			}
-			return current + d / m * maxDistanceDelta;
-		}
-
-		/// <summary>
-		/// The angle in degrees between two vectors (0..180).
-		/// </summary>
-		public static float Angle(Vector3 from, Vector3 to)
-		{
-			float denominator = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-			if (denominator < 1e-15f)
-			{
-				return 0f;
-			}
-			float dot = Mathf.Clamp(Dot(from, to) / denominator, -1f, 1f);
-			return (float)Math.Acos(dot) * Mathf.Rad2Deg;
-		}
-
-		public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
-		{
-			if (vector.sqrMagnitude > maxLength * maxLength)
-			{
-				return vector.normalized * maxLength;
-			}
-			return vector;
-		}
-
-		public static Vector3 Project(Vector3 vector, Vector3 onNormal)
-		{
-			float sqr = Dot(onNormal, onNormal);
-			if (sqr < Mathf.Epsilon)
-			{
-				return zero;
-			}
-			return onNormal * (Dot(vector, onNormal) / sqr);
-		}
-
-		public static Vector3 Min(Vector3 a, Vector3 b)
-		{
-			return new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z));
-		}
-
-		public static Vector3 Max(Vector3 a, Vector3 b)
-		{
-			return new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z));
 		}
 
 		public static Vector3 operator +(Vector3 a, Vector3 b)
@@ -279,37 +124,9 @@ namespace UnityEngine
 			return new Vector3(a.x * d, a.y * d, a.z * d);
 		}
 
-		public static Vector3 operator *(float d, Vector3 a)
-		{
-			return new Vector3(a.x * d, a.y * d, a.z * d);
-		}
-
 		public static Vector3 operator /(Vector3 a, float d)
 		{
 			return new Vector3(a.x / d, a.y / d, a.z / d);
-		}
-
-		/// <summary>
-		/// Unity's ==: true when the vectors are within 1e-5 of each other.
-		/// </summary>
-		public static bool operator ==(Vector3 a, Vector3 b)
-		{
-			return (a - b).sqrMagnitude < 9.99999944E-11f;
-		}
-
-		public static bool operator !=(Vector3 a, Vector3 b)
-		{
-			return !(a == b);
-		}
-
-		public static implicit operator Vector2(Vector3 v)
-		{
-			return new Vector2(v.x, v.y);
-		}
-
-		public static implicit operator Vector3(Vector2 v)
-		{
-			return new Vector3(v.x, v.y, 0f);
 		}
 
 		public bool Equals(Vector3 other)
@@ -330,11 +147,6 @@ namespace UnityEngine
 		public override string ToString()
 		{
 			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
-		}
-
-		public string ToString(string format)
-		{
-			return "(" + x.ToString(format, CultureInfo.InvariantCulture) + ", " + y.ToString(format, CultureInfo.InvariantCulture) + ", " + z.ToString(format, CultureInfo.InvariantCulture) + ")";
 		}
 	}
 }
