@@ -9,10 +9,6 @@ namespace UnityEngine
 		public Texture mainTexture;
 		public Shader shader;
 		public Color color = Color.white;
-		private readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-		private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-		private readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-
 		public Material()
 		{
 		}

@@ -83,33 +83,6 @@ namespace UnityEngine
 				return owner.GetComponent<Renderer>();
 			}
 		}
-
-		[Obsolete("Use GetComponent<Collider>() instead.")]
-		public Collider collider
-		{
-			get
-			{
-				return owner.GetComponent<Collider>();
-			}
-		}
-
-		[Obsolete("Use GetComponent<Rigidbody>() instead.")]
-		public Rigidbody rigidbody
-		{
-			get
-			{
-				return owner.GetComponent<Rigidbody>();
-			}
-		}
-
-		[Obsolete("Use GetComponent<Light>() instead.")]
-		public Light light
-		{
-			get
-			{
-				return owner.GetComponent<Light>();
-			}
-		}
 	}
 
 	public class Behaviour : Component

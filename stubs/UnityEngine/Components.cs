@@ -1,5 +1,5 @@
-// Stand-in for Unity's rendering and physics components (Renderer, MeshRenderer, MeshFilter,
-// Collider and kinds, Rigidbody, Light): they only store their values; not the engine.
+// Stand-in for Unity's rendering and physics components (Renderer, MeshRenderer, Collider,
+// BoxCollider, Rigidbody): they only store their values; not the engine.
 namespace UnityEngine
 {
 	public class Renderer : Component
@@ -29,10 +29,6 @@ namespace UnityEngine
 	{
 	}
 
-	public class MeshFilter : Component
-	{
-	}
-
 	public class Collider : Component
 	{
 		public bool enabled = true;
@@ -42,20 +38,8 @@ namespace UnityEngine
 	{
 	}
 
-	public class SphereCollider : Collider
-	{
-	}
-
-	public class MeshCollider : Collider
-	{
-	}
-
 	public class Rigidbody : Component
 	{
 		public bool freezeRotation;
-	}
-
-	public class Light : Behaviour
-	{
 	}
 }

@@ -39,7 +39,6 @@ namespace UnityEngine
 			public MonoBehaviour target;
 			public string method;
 			public float due;
-			public float repeat;
 			public long order;
 		}
 
@@ -187,8 +186,7 @@ namespace UnityEngine
 		#region components and activation
 
 		/// <summary>
-		/// Adds a component. When live, required components come first, and on an object active in the
-		/// scene Awake and then OnEnable run at once; otherwise no message runs.
+		/// Adds a component. When live, on an object active in the scene Awake and then OnEnable run at once; otherwise no message runs.
 		/// </summary>
 		internal static Component AddComponent(GameObject go, Type type, bool live)
 		{
@@ -209,11 +207,6 @@ namespace UnityEngine
 			{
 				return go.transform;
 			}
-			if (live)
-			{
-				AddRequired(go, type, true);
-			}
-
 			Component c;
 			try
 			{
@@ -233,23 +226,6 @@ namespace UnityEngine
 				Activate(mb);
 			}
 			return c;
-		}
-
-		/// <summary>
-		/// Adds the components the type's [RequireComponent] names that the object lacks.
-		/// </summary>
-		internal static void AddRequired(GameObject go, Type type, bool live)
-		{
-			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-			{
-				foreach (Type t in new Type[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-				{
-					if (!(t is null) && go.GetComponent(t) is null)
-					{
-						AddComponent(go, t, live);
-					}
-				}
-			}
 		}
 
 		/// <summary>
@@ -532,13 +508,12 @@ namespace UnityEngine
 
 		#region invoke
 
-		internal static void AddInvoke(MonoBehaviour target, string method, float delay, float repeat)
+		internal static void AddInvoke(MonoBehaviour target, string method, float delay)
 		{
 			PendingInvoke p = new PendingInvoke();
 			p.target = target;
 			p.method = method;
 			p.due = Time.time + Math.Max(0f, delay);
-			p.repeat = repeat;
 			p.order = invokeOrder++;
 			invokes.Add(p);
 		}
@@ -560,14 +535,7 @@ namespace UnityEngine
 					// Cancelled by an earlier call in this pass.
 					continue;
 				}
-				if (p.repeat > 0f)
-				{
-					p.due += p.repeat;
-				}
-				else
-				{
-					invokes.Remove(p);
-				}
+				invokes.Remove(p);
 				if (p.target.destroyed)
 				{
 					continue;

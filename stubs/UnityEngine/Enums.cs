@@ -137,18 +137,7 @@ namespace UnityEngine
 		Print = 316,
 		SysReq = 317,
 		Break = 318,
-		Menu = 319,
-		Mouse0 = 323,
-		Mouse1 = 324,
-		Mouse2 = 325,
-		Mouse3 = 326,
-		Mouse4 = 327,
-		Mouse5 = 328,
-		Mouse6 = 329,
-		JoystickButton0 = 330,
-		JoystickButton1 = 331,
-		JoystickButton2 = 332,
-		JoystickButton3 = 333
+		Menu = 319
 	}
 
 	public enum DeviceOrientation
@@ -171,17 +160,6 @@ namespace UnityEngine
 		Landscape = 3,
 		LandscapeRight = 4,
 		AutoRotation = 5
-	}
-
-	public enum RuntimePlatform
-	{
-		OSXEditor = 0,
-		OSXPlayer = 1,
-		WindowsPlayer = 2,
-		WindowsEditor = 7,
-		IPhonePlayer = 8,
-		Android = 11,
-		LinuxPlayer = 13
 	}
 
 	public static class SleepTimeout

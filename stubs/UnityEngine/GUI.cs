@@ -1,4 +1,4 @@
-// Stand-in for Unity's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUIContent): each box, label
+// Stand-in for Unity's immediate-mode GUI (GUI, GUILayout, GUIStyle): each box, label
 // and button drawn in the OnGUI pass is recorded as a line of GUI.Drawn, and a button returns true
 // when the host clicked its text with GUI.Click; not the engine.
 using System.Collections.Generic;
@@ -17,11 +17,7 @@ namespace UnityEngine
 
 		public static Color color = Color.white;
 		public static Color contentColor = Color.white;
-		public static Color backgroundColor = Color.white;
 		public static bool enabled = true;
-		public static int depth;
-		public static bool changed;
-
 		/// <summary>
 		/// Queues a click: in the next OnGUI pass the first enabled Button with this text returns true,
 		/// once. A click no button claims in that pass is dropped.
@@ -39,7 +35,6 @@ namespace UnityEngine
 			pendingClicks.Clear();
 			color = Color.white;
 			contentColor = Color.white;
-			backgroundColor = Color.white;
 			enabled = true;
 		}
 
@@ -55,10 +50,7 @@ namespace UnityEngine
 			activeClicks.Clear();
 			color = Color.white;
 			contentColor = Color.white;
-			backgroundColor = Color.white;
 			enabled = true;
-			depth = 0;
-			changed = false;
 		}
 
 		internal static void Record(string kind, string text)
@@ -72,15 +64,9 @@ namespace UnityEngine
 			Record("button", text);
 			if (enabled && activeClicks.Remove(text))
 			{
-				changed = true;
 				return true;
 			}
 			return false;
-		}
-
-		private static string TextOf(GUIContent content)
-		{
-			return content is null ? string.Empty : content.text;
 		}
 
 		public static void Box(Rect position, string text, GUIStyle style)
@@ -153,10 +139,5 @@ namespace UnityEngine
 		public GUIStyle()
 		{
 		}
-	}
-
-	public class GUIContent
-	{
-		public string text = string.Empty;
 	}
 }

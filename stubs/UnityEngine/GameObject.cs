@@ -185,51 +185,6 @@ namespace UnityEngine
 			return result;
 		}
 
-		[Obsolete("Use GetComponent<Camera>() instead.")]
-		public Camera camera
-		{
-			get
-			{
-				return GetComponent<Camera>();
-			}
-		}
-
-		[Obsolete("Use GetComponent<Renderer>() instead.")]
-		public Renderer renderer
-		{
-			get
-			{
-				return GetComponent<Renderer>();
-			}
-		}
-
-		[Obsolete("Use GetComponent<Collider>() instead.")]
-		public Collider collider
-		{
-			get
-			{
-				return GetComponent<Collider>();
-			}
-		}
-
-		[Obsolete("Use GetComponent<Rigidbody>() instead.")]
-		public Rigidbody rigidbody
-		{
-			get
-			{
-				return GetComponent<Rigidbody>();
-			}
-		}
-
-		[Obsolete("Use GetComponent<Light>() instead.")]
-		public Light light
-		{
-			get
-			{
-				return GetComponent<Light>();
-			}
-		}
-
 		#endregion
 
 		#region find

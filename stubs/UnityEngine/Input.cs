@@ -6,8 +6,6 @@ namespace UnityEngine
 {
 	public static class Input
 	{
-		private static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
-		private static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
 		private static readonly HashSet<KeyCode> released = new HashSet<KeyCode>();
 		private static readonly bool[] mouseHeld = new bool[7];
 		private static readonly bool[] mousePressed = new bool[7];
@@ -67,7 +65,6 @@ namespace UnityEngine
 		/// </summary>
 		public static void ReleaseKey(KeyCode key)
 		{
-			held.Remove(key);
 			released.Add(key);
 		}
 
@@ -106,7 +103,6 @@ namespace UnityEngine
 		/// </summary>
 		internal static void EndFrame()
 		{
-			pressed.Clear();
 			released.Clear();
 			for (int i = 0; i < mouseHeld.Length; i++)
 			{
@@ -119,7 +115,6 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			EndFrame();
-			held.Clear();
 			for (int i = 0; i < mouseHeld.Length; i++)
 			{
 				mouseHeld[i] = false;

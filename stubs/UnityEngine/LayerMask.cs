@@ -17,8 +17,6 @@ namespace UnityEngine
 			{ "UI3D", 10 }
 		};
 
-		private int mask;
-
 		/// <summary>
 		/// The built-in names and "Wall", "TruckBody1", "UI3D" have fixed layers; any other name gets a
 		/// stable layer in 11..31 derived from its characters.

@@ -24,7 +24,7 @@ namespace UnityEngine
 		/// </summary>
 		public void Invoke(string methodName, float time)
 		{
-			Engine.AddInvoke(this, methodName, time, -1f);
+			Engine.AddInvoke(this, methodName, time);
 		}
 
 		public void CancelInvoke(string methodName)

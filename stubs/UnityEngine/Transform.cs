@@ -321,8 +321,4 @@ namespace UnityEngine
 
 		#endregion
 	}
-
-	public class UnityException : Exception
-	{
-	}
 }

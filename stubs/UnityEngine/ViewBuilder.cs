@@ -150,11 +150,6 @@ namespace UnityEngine
 					components.Add(new KeyValuePair<Component, JsonElement>(c, entry));
 				}
 			}
-			foreach (KeyValuePair<Component, JsonElement> pair in components.ToArray())
-			{
-				Engine.AddRequired(pair.Key.gameObject, pair.Key.GetType(), false);
-			}
-
 			foreach (KeyValuePair<Component, JsonElement> pair in components)
 			{
 				string where = pair.Key.GetType().Name + " on '" + pair.Key.name + "'";
