@@ -1,12 +1,10 @@
 // Stand-in for Unity's prefab instantiation: reads a view (a JSON description of objects,
 // components and field values) and builds live GameObjects from it; not the engine.
 //
-// A view: {"name": "menu", "active": true, "position": {"x":0,"y":0,"z":0}, "rotation": {"x":0,"y":90,"z":0},
-// "scale": {"x":1,"y":1,"z":1}, "layer": 0, "tag": "Untagged",
-// "components": [{"type": "MainMenu", "enabled": true, "fields": {"btnNext": "buttons/next", "distance": 10}}],
+// A view: {"name": "menu", "active": true, "position": {"x":0,"y":0,"z":0},
+// "components": [{"type": "MainMenu", "fields": {"btnNext": "buttons/next", "distance": 10}}],
 // "children": [ ...the same shape... ]}
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -153,11 +151,6 @@ namespace UnityEngine
 			foreach (KeyValuePair<Component, JsonElement> pair in components)
 			{
 				string where = pair.Key.GetType().Name + " on '" + pair.Key.name + "'";
-				JsonElement value;
-				if (pair.Value.TryGetProperty("enabled", out value))
-				{
-					SetMember(pair.Key, "enabled", value, context, where);
-				}
 				JsonElement fields;
 				if (pair.Value.TryGetProperty("fields", out fields) && fields.ValueKind == JsonValueKind.Object)
 				{
@@ -208,7 +201,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// The object's own settings: active flag, local pose, layer and tag.
+		/// The object's own settings: active flag and local position.
 		/// </summary>
 		private static void ApplyObject(GameObject go, JsonElement desc, View view)
 		{
@@ -220,26 +213,6 @@ namespace UnityEngine
 			if (desc.TryGetProperty("position", out value))
 			{
 				go.transform.localPosition = (Vector3)Convert(value, typeof(Vector3), null, "position of '" + go.name + "'", view);
-			}
-			if (desc.TryGetProperty("rotation", out value))
-			{
-				go.transform.localRotation = (Quaternion)Convert(value, typeof(Quaternion), null, "rotation of '" + go.name + "'", view);
-			}
-			if (desc.TryGetProperty("scale", out value))
-			{
-				go.transform.localScale = (Vector3)Convert(value, typeof(Vector3), null, "scale of '" + go.name + "'", view);
-			}
-			if (desc.TryGetProperty("layer", out value) && value.ValueKind == JsonValueKind.Number)
-			{
-				go.layer = value.GetInt32();
-			}
-			else if (desc.TryGetProperty("layer", out value) && value.ValueKind == JsonValueKind.String)
-			{
-				go.layer = LayerMask.NameToLayer(value.GetString());
-			}
-			if (desc.TryGetProperty("tag", out value) && value.ValueKind == JsonValueKind.String)
-			{
-				go.tag = value.GetString();
 			}
 		}
 
@@ -426,35 +399,10 @@ namespace UnityEngine
 				}
 				throw Error(view, where, "expected a number, got " + value.GetRawText());
 			}
-			if (type == typeof(Color))
-			{
-				RequireObject(value, view, where);
-				return new Color(FloatOf(value, "r", 0f), FloatOf(value, "g", 0f), FloatOf(value, "b", 0f), FloatOf(value, "a", 1f));
-			}
-			if (type == typeof(Quaternion))
-			{
-				RequireObject(value, view, where);
-				JsonElement w;
-				if (value.TryGetProperty("w", out w))
-				{
-					return new Quaternion(FloatOf(value, "x", 0f), FloatOf(value, "y", 0f), FloatOf(value, "z", 0f), w.GetSingle());
-				}
-				return Quaternion.Euler(FloatOf(value, "x", 0f), FloatOf(value, "y", 0f), FloatOf(value, "z", 0f));
-			}
-			if (type == typeof(Vector2))
-			{
-				RequireObject(value, view, where);
-				return new Vector2(FloatOf(value, "x", 0f), FloatOf(value, "y", 0f));
-			}
 			if (type == typeof(Vector3))
 			{
 				RequireObject(value, view, where);
 				return new Vector3(FloatOf(value, "x", 0f), FloatOf(value, "y", 0f), FloatOf(value, "z", 0f));
-			}
-			if (type == typeof(Rect))
-			{
-				RequireObject(value, view, where);
-				return new Rect(FloatOf(value, "x", 0f), FloatOf(value, "y", 0f), FloatOf(value, "width", 0f), FloatOf(value, "height", 0f));
 			}
 			if (type.IsArray)
 			{
@@ -467,17 +415,6 @@ namespace UnityEngine
 				}
 				return array;
 			}
-			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
-			{
-				JsonElement[] items = Items(value, view, where);
-				Type element = type.GetGenericArguments()[0];
-				IList list = (IList)Activator.CreateInstance(type);
-				for (int i = 0; i < items.Length; i++)
-				{
-					list.Add(Convert(items[i], element, context, where + "[" + i + "]", view));
-				}
-				return list;
-			}
 			if (type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type) || (type.IsInterface && value.ValueKind == JsonValueKind.String))
 			{
 				return Reference(value, type, context, where, view);
@@ -489,57 +426,13 @@ namespace UnityEngine
 				{
 					material.name = value.GetString();
 				}
-				else if (value.ValueKind == JsonValueKind.Object)
-				{
-					FillObject(material, value, context, where, view);
-				}
 				return material;
-			}
-			if (typeof(Texture).IsAssignableFrom(type))
-			{
-				if (value.ValueKind != JsonValueKind.String)
-				{
-					throw Error(view, where, "expected a resource path, got " + value.GetRawText());
-				}
-				return Resources.Load(value.GetString(), type);
-			}
-			if (type == typeof(Shader))
-			{
-				return Shader.Find(value.ValueKind == JsonValueKind.String ? value.GetString() : value.GetRawText());
-			}
-			if (type == typeof(Mesh))
-			{
-				Mesh mesh = new Mesh();
-				if (value.ValueKind == JsonValueKind.String)
-				{
-					mesh.name = value.GetString();
-				}
-				return mesh;
 			}
 			if (typeof(Object).IsAssignableFrom(type) || type.IsInterface || type.IsAbstract || typeof(Delegate).IsAssignableFrom(type))
 			{
 				throw Error(view, where, "cannot fill a " + type.Name + " from a view");
 			}
-			if (value.ValueKind == JsonValueKind.Object)
-			{
-				// A plain serializable class or struct: its fields by name, like a component's.
-				object instance = Activator.CreateInstance(type, true);
-				FillObject(instance, value, context, where, view);
-				return instance;
-			}
 			throw Error(view, where, "cannot make a " + type.Name + " from " + value.GetRawText());
-		}
-
-		private static void FillObject(object instance, JsonElement value, Context context, string where, View view)
-		{
-			if (context is null)
-			{
-				throw Error(view, where, "object values are not allowed here");
-			}
-			foreach (JsonProperty field in value.EnumerateObject())
-			{
-				SetMember(instance, field.Name, field.Value, context, where);
-			}
 		}
 
 		/// <summary>
