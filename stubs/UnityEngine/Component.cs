@@ -51,51 +51,9 @@ namespace UnityEngine
 			}
 		}
 
-		public string tag
-		{
-			get
-			{
-				return owner.tag;
-			}
-			set
-			{
-				owner.tag = value;
-			}
-		}
-
-		public bool CompareTag(string tag)
-		{
-			return owner.CompareTag(tag);
-		}
-
-		public Component GetComponent(Type type)
-		{
-			return owner.GetComponent(type);
-		}
-
 		public T GetComponent<T>()
 		{
 			return owner.GetComponent<T>();
-		}
-
-		public Component GetComponent(string type)
-		{
-			return owner.GetComponent(type);
-		}
-
-		public Component[] GetComponents(Type type)
-		{
-			return owner.GetComponents(type);
-		}
-
-		public T[] GetComponents<T>()
-		{
-			return owner.GetComponents<T>();
-		}
-
-		public Component GetComponentInChildren(Type type)
-		{
-			return owner.GetComponentInChildren(type);
 		}
 
 		public T GetComponentInChildren<T>()
@@ -103,29 +61,9 @@ namespace UnityEngine
 			return owner.GetComponentInChildren<T>();
 		}
 
-		public T GetComponentInChildren<T>(bool includeInactive)
-		{
-			return owner.GetComponentInChildren<T>(includeInactive);
-		}
-
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-		{
-			return owner.GetComponentsInChildren(type, includeInactive);
-		}
-
-		public Component[] GetComponentsInChildren(Type type)
-		{
-			return owner.GetComponentsInChildren(type);
-		}
-
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			return owner.GetComponentsInChildren<T>(includeInactive);
-		}
-
-		public T GetComponentInParent<T>()
-		{
-			return owner.GetComponentInParent<T>();
 		}
 
 		[Obsolete("Use GetComponent<Camera>() instead.")]
@@ -143,33 +81,6 @@ namespace UnityEngine
 			get
 			{
 				return owner.GetComponent<Renderer>();
-			}
-		}
-
-		[Obsolete("Use GetComponent<Collider>() instead.")]
-		public Collider collider
-		{
-			get
-			{
-				return owner.GetComponent<Collider>();
-			}
-		}
-
-		[Obsolete("Use GetComponent<Rigidbody>() instead.")]
-		public Rigidbody rigidbody
-		{
-			get
-			{
-				return owner.GetComponent<Rigidbody>();
-			}
-		}
-
-		[Obsolete("Use GetComponent<Light>() instead.")]
-		public Light light
-		{
-			get
-			{
-				return owner.GetComponent<Light>();
 			}
 		}
 	}
@@ -196,14 +107,6 @@ namespace UnityEngine
 				}
 				isEnabled = value;
 				Engine.EnabledChanged(this);
-			}
-		}
-
-		public bool isActiveAndEnabled
-		{
-			get
-			{
-				return isEnabled && !(gameObject is null) && gameObject.activeInHierarchy;
 			}
 		}
 	}

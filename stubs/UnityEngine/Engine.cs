@@ -39,7 +39,6 @@ namespace UnityEngine
 			public MonoBehaviour target;
 			public string method;
 			public float due;
-			public float repeat;
 			public long order;
 		}
 
@@ -106,31 +105,6 @@ namespace UnityEngine
 				}
 				return roots;
 			}
-		}
-
-		/// <summary>
-		/// Every live object in creation order, active or not.
-		/// </summary>
-		public static IEnumerable<GameObject> All
-		{
-			get
-			{
-				return LiveObjects();
-			}
-		}
-
-		internal static int RootIndex(GameObject go)
-		{
-			int i = 0;
-			foreach (GameObject root in Roots)
-			{
-				if (ReferenceEquals(root, go))
-				{
-					return i;
-				}
-				i++;
-			}
-			return -1;
 		}
 
 		/// <summary>
@@ -212,8 +186,7 @@ namespace UnityEngine
 		#region components and activation
 
 		/// <summary>
-		/// Adds a component. When live, required components come first, and on an object active in the
-		/// scene Awake and then OnEnable run at once; otherwise no message runs.
+		/// Adds a component. When live, on an object active in the scene Awake and then OnEnable run at once; otherwise no message runs.
 		/// </summary>
 		internal static Component AddComponent(GameObject go, Type type, bool live)
 		{
@@ -234,11 +207,6 @@ namespace UnityEngine
 			{
 				return go.transform;
 			}
-			if (live)
-			{
-				AddRequired(go, type, true);
-			}
-
 			Component c;
 			try
 			{
@@ -258,23 +226,6 @@ namespace UnityEngine
 				Activate(mb);
 			}
 			return c;
-		}
-
-		/// <summary>
-		/// Adds the components the type's [RequireComponent] names that the object lacks.
-		/// </summary>
-		internal static void AddRequired(GameObject go, Type type, bool live)
-		{
-			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-			{
-				foreach (Type t in new Type[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-				{
-					if (!(t is null) && go.GetComponent(t) is null)
-					{
-						AddComponent(go, t, live);
-					}
-				}
-			}
 		}
 
 		/// <summary>
@@ -557,13 +508,12 @@ namespace UnityEngine
 
 		#region invoke
 
-		internal static void AddInvoke(MonoBehaviour target, string method, float delay, float repeat)
+		internal static void AddInvoke(MonoBehaviour target, string method, float delay)
 		{
 			PendingInvoke p = new PendingInvoke();
 			p.target = target;
 			p.method = method;
 			p.due = Time.time + Math.Max(0f, delay);
-			p.repeat = repeat;
 			p.order = invokeOrder++;
 			invokes.Add(p);
 		}
@@ -571,18 +521,6 @@ namespace UnityEngine
 		internal static void CancelInvokes(MonoBehaviour target, string method)
 		{
 			invokes.RemoveAll(p => ReferenceEquals(p.target, target) && (method is null || p.method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour target, string method)
-		{
-			foreach (PendingInvoke p in invokes)
-			{
-				if (ReferenceEquals(p.target, target) && (method is null || p.method == method))
-				{
-					return true;
-				}
-			}
-			return false;
 		}
 
 		private static void RunInvokes()
@@ -597,14 +535,7 @@ namespace UnityEngine
 					// Cancelled by an earlier call in this pass.
 					continue;
 				}
-				if (p.repeat > 0f)
-				{
-					p.due += p.repeat;
-				}
-				else
-				{
-					invokes.Remove(p);
-				}
+				invokes.Remove(p);
 				if (p.target.destroyed)
 				{
 					continue;

@@ -6,8 +6,6 @@ namespace UnityEngine
 {
 	public static class Input
 	{
-		private static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
-		private static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
 		private static readonly HashSet<KeyCode> released = new HashSet<KeyCode>();
 		private static readonly bool[] mouseHeld = new bool[7];
 		private static readonly bool[] mousePressed = new bool[7];
@@ -15,16 +13,6 @@ namespace UnityEngine
 		private static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
 		#region reading
-
-		public static bool GetKey(KeyCode key)
-		{
-			return held.Contains(key);
-		}
-
-		public static bool GetKeyDown(KeyCode key)
-		{
-			return pressed.Contains(key);
-		}
 
 		public static bool GetKeyUp(KeyCode key)
 		{
@@ -55,27 +43,6 @@ namespace UnityEngine
 			return axisName != null && axes.TryGetValue(axisName, out v) ? v : 0f;
 		}
 
-		public static float GetAxisRaw(string axisName)
-		{
-			return GetAxis(axisName);
-		}
-
-		public static bool anyKey
-		{
-			get
-			{
-				return held.Count > 0 || mouseHeld[0] || mouseHeld[1] || mouseHeld[2];
-			}
-		}
-
-		public static bool anyKeyDown
-		{
-			get
-			{
-				return pressed.Count > 0 || mousePressed[0] || mousePressed[1] || mousePressed[2];
-			}
-		}
-
 		private static bool InRange(int button)
 		{
 			return button >= 0 && button < mouseHeld.Length;
@@ -93,25 +60,11 @@ namespace UnityEngine
 
 		public static Vector3 acceleration { get; set; }
 
-		public static bool multiTouchEnabled { get; set; }
-
-		/// <summary>
-		/// The key goes down: GetKeyDown during the next frame, GetKey until it is released.
-		/// </summary>
-		public static void PressKey(KeyCode key)
-		{
-			if (held.Add(key))
-			{
-				pressed.Add(key);
-			}
-		}
-
 		/// <summary>
 		/// The key comes up: GetKeyUp is true during the next frame only (whether or not it was held).
 		/// </summary>
 		public static void ReleaseKey(KeyCode key)
 		{
-			held.Remove(key);
 			released.Add(key);
 		}
 
@@ -150,7 +103,6 @@ namespace UnityEngine
 		/// </summary>
 		internal static void EndFrame()
 		{
-			pressed.Clear();
 			released.Clear();
 			for (int i = 0; i < mouseHeld.Length; i++)
 			{
@@ -163,7 +115,6 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			EndFrame();
-			held.Clear();
 			for (int i = 0; i < mouseHeld.Length; i++)
 			{
 				mouseHeld[i] = false;
