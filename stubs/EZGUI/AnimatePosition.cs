@@ -1,43 +1,24 @@
 // Replacement for EZGUI's AnimatePosition: moves a GameObject's local position.
 using UnityEngine;
 
-public class AnimatePosition : EZAnimation
+public class AnimatePosition : AnimateVector3
 {
-	private GameObject subject;
-	private Vector3 dest;
-	private Vector3 start;
-	private Vector3 end;
-
 	/// <summary>
 	/// To: to dest; By: by dest. Duration, then delay.
 	/// </summary>
 	public static AnimatePosition Do(GameObject sub, ANIM_MODE mode, Vector3 dest, Interpolator interp, float dur, float delay, CompletionDelegate startDel = null, CompletionDelegate del = null)
 	{
-		AnimatePosition a = new AnimatePosition();
-		a.subject = sub;
-		a.dest = dest;
-		a.Run(mode, interp, dur, delay, startDel, del);
-		return a;
+		return new AnimatePosition().Start<AnimatePosition>(sub, mode, Vector3.zero, dest, interp, dur, delay, startDel, del);
 	}
 
-	public override object GetSubject()
+	protected override bool HasValue
 	{
-		return subject;
+		get { return true; }
 	}
 
-	protected override void Begin()
+	protected override Vector3 Value
 	{
-		start = subject.transform.localPosition;
-		end = mode == ANIM_MODE.By ? start + dest : dest;
-	}
-
-	protected override void SetValue(float time)
-	{
-		subject.transform.localPosition = Interpolate(start, end, time);
-	}
-
-	protected override void SetEnd()
-	{
-		subject.transform.localPosition = end;
+		get { return subject.transform.localPosition; }
+		set { subject.transform.localPosition = value; }
 	}
 }

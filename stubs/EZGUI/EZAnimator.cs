@@ -29,22 +29,6 @@ public class EZAnimator : MonoBehaviour
 		}
 	}
 
-	void Awake()
-	{
-		if (s_instance == null)
-		{
-			s_instance = this;
-		}
-	}
-
-	void OnDestroy()
-	{
-		if (ReferenceEquals(s_instance, this))
-		{
-			s_instance = null;
-		}
-	}
-
 	void Update()
 	{
 		Step(Time.unscaledDeltaTime);

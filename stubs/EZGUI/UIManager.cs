@@ -29,22 +29,6 @@ public class UIManager : MonoBehaviour
 		}
 	}
 
-	void Awake()
-	{
-		if (s_instance == null)
-		{
-			s_instance = this;
-		}
-	}
-
-	void OnDestroy()
-	{
-		if (ReferenceEquals(s_instance, this))
-		{
-			s_instance = null;
-		}
-	}
-
 	/// <summary>
 	/// Adds a listener that sees every pointer event; adding one twice makes it run twice.
 	/// </summary>
