@@ -1,23 +1,13 @@
-using UnityEngine;
-
 /// <summary>
 /// The news screen of the main menu.
 /// </summary>
-public class UINews : Menu
+public class UINews : UIMainMenuScreen
 {
 	private static UINews instance;
 	
-	public UIButton back;
-	
 	public static void Create()
 	{
-		if (instance == null)
-		{
-			instance = Generator.UI.CreateImmediate("ui_news", "GameModeMainMenu", "ui_news", null, Vector3.zero, Quaternion.identity).GetComponent<UINews>();
-		}
-		instance.Visibility = true;
-		// The main menu leaves Escape to this screen (and the controls screen) while it is open.
-		GameModeMainMenu.state = GameModeMainMenu.GameModeMainMenuState.None;
+		instance = Open(instance, "ui_news");
 	}
 	
 	/// <summary>
@@ -33,22 +23,6 @@ public class UINews : Menu
 		{
 			Destroy(instance.gameObject);
 			instance = null;
-		}
-	}
-	
-	public override void Awake()
-	{
-		base.Awake();
-		back.SetInputDelegate(Back);
-	}
-	
-	private void Back(ref POINTER_INFO ptr)
-	{
-		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
-		{
-			SoundManager.Play("TAP");
-			Visibility = false;
-			GameModeMainMenu.state = GameModeMainMenu.GameModeMainMenuState.Truck;
 		}
 	}
 }
