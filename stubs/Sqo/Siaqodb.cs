@@ -75,26 +75,12 @@ namespace Sqo
 				{
 					throw new ArgumentException("Siaqodb: negative OID " + oid + " on " + obj.GetType().FullName);
 				}
-				JsonElement record;
 				if (oid == 0)
 				{
 					oid = table.NextOid;
 					SqoSerializer.SetOid(obj, oid);
-					try
-					{
-						record = SqoSerializer.ToRecord(obj);
-					}
-					catch
-					{
-						SqoSerializer.SetOid(obj, 0);
-						throw;
-					}
 				}
-				else
-				{
-					record = SqoSerializer.ToRecord(obj);
-				}
-				table.Records[oid] = record;
+				table.Records[oid] = SqoSerializer.ToRecord(obj);
 				table.Save();
 			}
 		}
