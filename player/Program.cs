@@ -49,8 +49,17 @@ public static class Program
 				case "drag":
 					Drag(rest);
 					break;
+				case "slide":
+					Slide(rest);
+					break;
 				case "gui":
 					GUI.Click(rest);
+					break;
+				case "pause":
+					Engine.Pause(true);
+					break;
+				case "resume":
+					Engine.Pause(false);
 					break;
 				case "frames":
 					int n;
@@ -63,7 +72,7 @@ public static class Program
 					Engine.Quit();
 					return 0;
 				default:
-					Console.WriteLine("commands: tap NAME, key NAME, drag DX DY, gui LABEL, frames N, show, quit");
+					Console.WriteLine("commands: tap NAME, key NAME, drag DX DY, slide NAME VALUE, gui LABEL, pause, resume, frames N, show, quit");
 					continue;
 			}
 			Run(SettleFrames);
@@ -118,6 +127,19 @@ public static class Program
 		}
 		Input.SetMouseButton(0, false);
 		UIManager.instance.Release(null);
+	}
+
+	/// <summary>
+	/// The visible slider of that name set to VALUE (0 to 1), as dragging its knob does.
+	/// </summary>
+	static void Slide(string rest)
+	{
+		string[] words = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		UISlider slider = words.Length == 2 ? UIManager.FindControl(words[0]) as UISlider : null;
+		float value;
+		if (slider == null) Console.WriteLine("no visible slider " + rest);
+		else if (!float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out value)) Console.WriteLine("no value " + words[1]);
+		else slider.Value = value;
 	}
 
 	/// <summary>

@@ -97,7 +97,8 @@ public class UIManager : MonoBehaviour
 
 	/// <summary>
 	/// The first live control of that GameObject name that could take a tap now: active in the
-	/// hierarchy, not hidden and not DISABLED. Null when there is none.
+	/// hierarchy, not hidden, not DISABLED, and reachable by the pointer (a control with colliders,
+	/// on it or its children, needs one of them enabled). Null when there is none.
 	/// </summary>
 	public static IUIObject FindControl(string name)
 	{
@@ -105,11 +106,17 @@ public class UIManager : MonoBehaviour
 		foreach (Object o in controls)
 		{
 			ControlBase c = o as ControlBase;
-			if (c != null && c.name == name && c.gameObject.activeInHierarchy && c.AcceptsInput)
+			if (c != null && c.name == name && c.gameObject.activeInHierarchy && c.AcceptsInput && Reachable(c))
 			{
 				return c;
 			}
 		}
 		return null;
+	}
+
+	private static bool Reachable(ControlBase c)
+	{
+		Collider[] colliders = c.GetComponentsInChildren<Collider>();
+		return colliders.Length == 0 || System.Array.Exists(colliders, col => col.enabled);
 	}
 }

@@ -44,6 +44,8 @@ public class GarageTests : GameTest
 		Assert.Equal("EQUIPPED", Part(0).cashText.Text);
 		Assert.False(Part(1).cashText.IsHidden());
 		Assert.True(Part(2).cashText.IsHidden());
+		Assert.Null(UIManager.FindControl("part_2"));
+		Assert.NotNull(UIManager.FindControl("part_1"));
 	}
 
 	[Fact]
