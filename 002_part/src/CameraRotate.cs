@@ -109,19 +109,23 @@ public class CameraRotate : CameraBase
     {
         // Repeating the current state and upgrade is a no-op.
         if (cameraState != s || currentUpgrade != g) {
+            bool entering = cameraState != CameraRotateState.Zoom;
             cameraState = s;
             currentUpgrade = g;
             
             if (s == CameraRotateState.Zoom) {
-                // Saved only on entering Zoom; the other branch restores these values.
-                oldDistance = distance;
-                oldTarget = target;
-                oldXSpeed = xSpeed;
-                oldYSpeed = ySpeed;
-                // Horizontal steps scale with distance, so zooming from 15 to 2.5 cuts them to a
-                // sixth; the 5x speed brings that back to about 0.83 of normal.
-                xSpeed *= 5f;
-                ySpeed *= 5f;
+                // Saved only on entering Zoom, not on moving from one upgrade to another; the
+                // other branch restores these values.
+                if (entering) {
+                    oldDistance = distance;
+                    oldTarget = target;
+                    oldXSpeed = xSpeed;
+                    oldYSpeed = ySpeed;
+                    // Horizontal steps scale with distance, so zooming from 15 to 2.5 cuts them
+                    // to a sixth; the 5x speed brings that back to about 0.83 of normal.
+                    xSpeed *= 5f;
+                    ySpeed *= 5f;
+                }
                 target = g.cameraTarget;
                 // A zero startingRotation means the upgrade type picks a preset angle and
                 // distance; other types keep the current angle and distance.
@@ -172,7 +176,7 @@ public class CameraRotate : CameraBase
     private void ChangeInputDirection(float direction)
     {
         if (direction != 0) {
-            inputDirection = direction;
+            inputDirection = Mathf.Sign(direction);
         }
     }
 
@@ -228,7 +232,7 @@ public class CameraRotate : CameraBase
 
                     if (autoRotate) {
                         xFriction = Mathf.MoveTowards(xFriction, inputDirection * rotateXSpeed, deltaTime * 0.5f);
-                        yFriction = Mathf.MoveTowards(yFriction, inputDirection * rotateXSpeed, deltaTime * 0.5f);
+                        yFriction = Mathf.MoveTowards(yFriction, inputDirection * rotateYSpeed, deltaTime * 0.5f);
                     }
                     else {
                         xFriction = Mathf.MoveTowards(xFriction, 0, deltaTime * slowDownX);
@@ -250,8 +254,8 @@ public class CameraRotate : CameraBase
                     y = ClampAngle(y, yMinLimit, yMaxLimit);
                 }
                 // Auto-rotation eases toward this sign, so the spin follows the direction of the
-                // last drift.
-                ChangeInputDirection(Mathf.Sign(xFriction));
+                // last drift; a stopped drift keeps it.
+                ChangeInputDirection(xFriction);
 
                 var rotation = Quaternion.Euler(y, x, 0);
 

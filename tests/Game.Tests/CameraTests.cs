@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -82,9 +83,12 @@ public class CameraTests : GameTest
 		Assert.Equal(cam.defaultFov, cam.selectedCamera.fieldOfView, 0.1f);
 		cam.autoRotate = true;
 		cam.rotateXSpeed = 0.1f;
+		cam.rotateYSpeed = 0;
+		cam.useIdealYAngle = false;
 		x = cam.x;
 		Engine.Frames(60);
 		Assert.True(cam.x > x + 6);
+		Assert.Equal(30, cam.y, 0.5f);
 		cam.autoRotate = false;
 		Engine.Frames(300);
 		Time.timeScale = 0;
@@ -108,9 +112,15 @@ public class CameraTests : GameTest
 		float zoomed = cam.distance;
 		cam.ChangeMode(CameraRotateState.Zoom, part);
 		Assert.Equal(zoomed, cam.distance);
+		float xSpeed = cam.xSpeed;
+		TruckUpgrade other = Generator.Trucks.PlayerTruck.TruckUpgrades.upgrades.First(u => u != part);
+		cam.ChangeMode(CameraRotateState.Zoom, other);
+		Assert.Same(other.cameraTarget, cam.target);
+		Assert.Equal(xSpeed, cam.xSpeed);
 		cam.ChangeMode(CameraRotateState.Orbit, null);
 		Assert.Equal(distance, cam.distance);
 		Assert.Same(target, cam.target);
+		Assert.Equal(xSpeed / 5f, cam.xSpeed);
 		Assert.Equal(0, cam.x);
 		Assert.Equal(4, cam.y);
 	}
