@@ -76,13 +76,16 @@ public static class Database {
 	}
 
 	/// <summary>
-	/// The catch swallows any Flush failure, including the first call when no handle exists yet, so
-	/// the finally always opens a fresh external store and then the internal one. The directory is
-	/// created first so the store has a folder. The profile is reloaded eagerly here.
+	/// An open store is flushed and closed before a fresh one replaces it. The catch swallows any
+	/// Flush failure, including the first call when no handle exists yet, so the finally always
+	/// opens a fresh external store and then the internal one. The external store holds the
+	/// player's save, so it goes in the writable persistent data folder; the directory is created
+	/// first so the store has a folder. The profile is reloaded eagerly here.
 	/// </summary>
 	public static void Open() {
 		try {
 			SIAQODB.Flush();
+			SIAQODB.Close();
 		} catch(Exception) {
 			Debug.Log("SIAQODB already open");
 		} finally {
@@ -90,10 +93,10 @@ public static class Database {
 			
 			bool setDefaults = false;
 							
-			if ( !Directory.Exists(Application.streamingAssetsPath + "/Database/External/") ) { 
-				Directory.CreateDirectory(Application.streamingAssetsPath + "/Database/External/"); 
+			if ( !Directory.Exists(Application.persistentDataPath + "/Database/External/") ) { 
+				Directory.CreateDirectory(Application.persistentDataPath + "/Database/External/"); 
 			}
-			string db = Application.streamingAssetsPath + "/Database/External/";
+			string db = Application.persistentDataPath + "/Database/External/";
 			siaqodb = new Siaqodb(db);
 			profile = (from p in SIAQODB.Cast<GameEntities.Profile>() select p).FirstOrDefault();
 			OpenInternal();
@@ -119,6 +122,7 @@ public static class Database {
 	private static void OpenInternal() {
 		try {
 			SIAQODBI.Flush();
+			SIAQODBI.Close();
 		} catch(Exception) {
 			Debug.Log("SIAQODBI already open");
 		} finally {
@@ -498,7 +502,9 @@ public static class Database {
 		int property_oid = (int)property;
 		GameEntities.SystemProperty sp = SIAQODB.Count<GameEntities.SystemProperty>() > 0 ? (from s in siaqodb.Cast<GameEntities.SystemProperty>() where s.OID == property_oid select s).FirstOrDefault() : null;
 		result = sp != null;
-		SIAQODB.Delete(sp);
+		if ( result ) {
+			SIAQODB.Delete(sp);
+		}
 		return result;
 	}
 	
@@ -663,7 +669,7 @@ public static class Database {
 		while(returnList.Count<numberOfTrucks) {
 			int index = 0;
 			do {
-				index = UnityEngine.Random.Range(0, allTrucks.Count()-1);
+				index = UnityEngine.Random.Range(0, allTrucks.Count());
 			} while(truck_ids.Contains(allTrucksList[index].OID) || allTrucksList[index].OID == playerTruck.OID);
 			
 			returnList.Add(allTrucksList[index]);
@@ -1034,9 +1040,11 @@ public static class Database {
 		GameEntities.ChampionshipEntrant[] entrants_array = entrants.ToArray();
 		if ( entrants_array != null) {
 			Database.Trucks(entrants_array, out results);
-			for ( int i = 0; i < entrants_array.Length; i++ ) {
-				results[i].difficulty = entrants_array[i].difficulty;
-				results[i].prevDifficulty = entrants_array[i].prevDifficulty;
+			for ( int i = 0; i < results.Length; i++ ) {
+				int truck = results[i].OID;
+				GameEntities.ChampionshipEntrant entrant = entrants_array.First(e => e.truck == truck);
+				results[i].difficulty = entrant.difficulty;
+				results[i].prevDifficulty = entrant.prevDifficulty;
 			}
 		} else {
 			results = null;
@@ -1059,9 +1067,11 @@ public static class Database {
 	
 		if ( techTruckEntrants.ToArray().Length != 0 ) {
 			Database.Trucks(techTruckEntrants.ToArray(), out results);
-			for ( int i = 0; i < techTruckEntrants.Count; i++ ) {
-				results[i].difficulty = techTruckEntrants[i].difficulty;
-				results[i].prevDifficulty = techTruckEntrants[i].prevDifficulty;
+			for ( int i = 0; i < results.Length; i++ ) {
+				int truck = results[i].OID;
+				GameEntities.ChampionshipEntrant entrant = techTruckEntrants.First(e => e.truck == truck);
+				results[i].difficulty = entrant.difficulty;
+				results[i].prevDifficulty = entrant.prevDifficulty;
 			}
 		} else {
 			results = null;
@@ -1235,7 +1245,7 @@ public static class Database {
 		string db = string.Empty;
 		db = Application.streamingAssetsPath + "/Database/";
 		SiaqodbUtil.Shrink(db + "/Internal/", ShrinkType.ForceClaimSpace);
-		SiaqodbUtil.Shrink(db + "/External/", ShrinkType.ForceClaimSpace);
+		SiaqodbUtil.Shrink(Application.persistentDataPath + "/Database/External/", ShrinkType.ForceClaimSpace);
 	}
 	
 	public static void Close() {
@@ -1519,11 +1529,10 @@ public static class Database {
 	}
 	
 	/// <summary>
-	/// Takes the first stored row for the level with no ordering applied. SetDragScore can leave
-	/// several rows for one level.
+	/// Takes the level's fastest row: SetDragScore can leave several rows for one level.
 	/// </summary>
 	public static bool FindBestDragResult(int level, out GameEntities.DragResult result) {
-		result = SIAQODB.Cast<GameEntities.DragResult>().FirstOrDefault(dr => dr.level == level);
+		result = SIAQODB.Cast<GameEntities.DragResult>().Where(dr => dr.level == level).OrderBy(dr => dr.splitTotal).FirstOrDefault();
 		return result != null;
 	}
 	

@@ -738,8 +738,9 @@ public class DatabaseAssets : MonoBehaviour
 		truckInfo.cost = 350000;
 		truckInfo.horsepower = 550;
 		truckInfo.purchaseKey = 25;
-		// The counter resumes here. It stood at 25 after the 25 trucks above, so this truck gets
-		// 25.
+		// The counter resumes here, past the in-app trucks' literal indexes 25 to 29, so this truck
+		// gets 30.
+		index = 30;
 		truckInfo.index = index++;
 		SetDefaultUpgrades(ref truckInfo);
 		Database.SIAQODBI.StoreObject(truckInfo);

@@ -112,14 +112,14 @@ namespace Sqo
 		}
 		
 		/// <summary>
-		/// Removes the stored record with the object's OID from the object's type; null, OID 0 or
-		/// an OID not stored do nothing.
+		/// Removes the stored record with the object's OID from the object's type; OID 0 or an OID
+		/// not stored do nothing.
 		/// </summary>
 		public void Delete(object obj)
 		{
 			if (obj == null)
 			{
-				return;
+				throw new ArgumentNullException("obj");
 			}
 			CheckOpen();
 			lock (gate)

@@ -78,6 +78,7 @@ public class DatabaseTests : GameTest
 		TruckInfo[] trucks;
 		Assert.True(Database.Trucks(out trucks));
 		Assert.Equal(33, trucks.Length);
+		Assert.Equal(33, trucks.Select(t => t.index).Distinct().Count());
 		Database.Trucks(new int[] { 27, 2, 2 }, out trucks);
 		Assert.Equal(new[] { 2, 2, 27 }, trucks.Select(t => t.OID));
 		ChampionshipEntrant[] entrants = { new ChampionshipEntrant { truck = 3 }, new ChampionshipEntrant { truck = 1 } };
@@ -91,14 +92,17 @@ public class DatabaseTests : GameTest
 		Assert.True(Database.TruckIdent(28, out byKey));
 		Assert.Equal("BIGFOOT #1", byKey.displayName);
 		Assert.True(byKey.isInApp);
-		for (int run = 0; run < 20; run++)
+		HashSet<int> drawn = new HashSet<int>();
+		for (int run = 0; run < 100; run++)
 		{
 			Assert.True(Database.Trucks(6, true, player, out trucks));
+			drawn.UnionWith(trucks.Take(6).Select(t => t.OID));
 			Assert.Equal(7, trucks.Length);
 			Assert.Equal(6, trucks.Take(6).Select(t => t.OID).Distinct().Count());
 			Assert.DoesNotContain(trucks.Take(6), t => t.OID == player.OID);
 			Assert.Equal(player.OID, trucks[6].OID);
 		}
+		Assert.Equal(32, drawn.Count);
 
 		LevelInfo[] levels;
 		LevelInfo level;
@@ -151,8 +155,10 @@ public class DatabaseTests : GameTest
 	[Fact]
 	public void CreateProfileSeedsThePlayerDataAndReopenFindsIt()
 	{
+		Application.persistentDataPath = Path.Combine(data, "save");
 		Setup();
 		Reopen();
+		Assert.True(File.Exists(Path.Combine(data, "save", "Database", "External", "GameEntities.Profile.json")));
 
 		Profile profile = Database.Profile;
 		Assert.Equal("Player", profile.name);
@@ -448,6 +454,9 @@ public class DatabaseTests : GameTest
 		List<DragResult> all;
 		Database.GetAllDragScores(out all);
 		Assert.Equal(all.OrderByDescending(d => d.splitTotal).Select(d => d.OID), all.Select(d => d.OID));
+		Database.SetDragScore(new DragResult { level = 1, splitTotal = 8f });
+		Database.FindBestDragResult(1, out best);
+		Assert.Equal(8f, best.splitTotal);
 
 		float[] totals = { 9f, 8f, 7f, 7f, 6f, 5f };
 		for (int i = 0; i < totals.Length; i++)
@@ -535,13 +544,14 @@ public class DatabaseTests : GameTest
 		ChampionshipEntrant[] entrants;
 		Database.FindChampionshipEntrants(run.OID, out entrants);
 		Assert.Equal(new[] { (1, 43), (2, 35), (3, 28) }, entrants.Select(e => (e.truck, e.points)));
+		Database.SIAQODB.StoreObject(new ChampionshipEntrant { results = run.OID, truck = 33, points = 99, difficulty = 1f });
 		TruckInfo[] trucks;
 		Assert.True(Database.FindChampionshipEntrants(run.OID, out trucks));
-		Assert.Equal(new[] { 1, 2, 3 }, trucks.Select(t => t.OID).OrderBy(o => o));
+		Assert.Equal(new[] { (1, 0.2f), (2, 0.5f), (3, 0.7f), (33, 1f) }, trucks.Select(t => (t.OID, t.difficulty)).OrderBy(t => t.OID));
 		TruckInfo player;
 		Database.Truck(1, out player);
 		Assert.True(Database.FindChampionshipEntrants(run.OID, out trucks, player));
-		Assert.Equal(new[] { 2, 3 }, trucks.Select(t => t.OID).OrderBy(o => o));
+		Assert.Equal(new[] { (2, 0.5f), (3, 0.7f), (33, 1f) }, trucks.Select(t => (t.OID, t.difficulty)).OrderBy(t => t.OID));
 		Assert.False(Database.FindChampionshipEntrants(run.OID + 1, out trucks, new TruckInfo { OID = 9 }));
 
 		open.finished = DateTime.Now;
