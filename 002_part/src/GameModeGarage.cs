@@ -513,6 +513,8 @@ public class GameModeGarage : GameModeBase
 			MenuGarage.Instance.buyInfo.inappButton.gameObject.SetActive(true);
 			MenuGarage.Instance.buyInfo.buy.gameObject.SetActive(false);
 			
+			// As for a part, the previous preview model goes before the new one is created.
+			UnityEngine.Object.DestroyImmediate(MenuGarage.Instance.buyInfo.loadedObject);
 			MenuGarage.Instance.buyInfo.loadedObject = Generator.Objects.CreateImmediate("list_item_" + Generator.Trucks.PlayerTruck.TruckInfo.OID + "_super", "upgrade_part", "Trucks/Upgrades/" + "super_0", MenuGarage.Instance.buyInfo.objectPosition, Vector3.zero, Quaternion.identity);
 			MenuGarage.Instance.buyInfo.loadedObject.transform.localScale = Vector3.one*0.7f;
 			

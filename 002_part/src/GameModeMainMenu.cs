@@ -100,7 +100,7 @@ public class GameModeMainMenu : GameModeBase {
 		// The stored value is the last play day rounded to midnight, so a difference of exactly
 		// one day means the player returned on the following day; same-day or longer gaps skip the
 		// request.
-		if ((DateTime.Now.Round(DateTimeExtensions.RoundTo.Day) - DateTime.FromFileTimeUtc(p.valLong)).Days == 1) {
+		if ((DateTime.Now.Round(DateTimeExtensions.RoundTo.Day) - DateTime.FromFileTime(p.valLong)).Days == 1) {
 			PlayhavenContent.Instance.mainmenu.Request();
 		}
 		
@@ -321,6 +321,8 @@ public class GameModeMainMenu : GameModeBase {
             }
         }
 		MainMenu.Instance.single.Visibility = false;
+		// The truck view is the one shown, so its state is restored with it.
+		state = GameModeMainMenuState.Truck;
         this.LoadDisplayLevel();
     }
 	
@@ -388,8 +390,8 @@ public class GameModeMainMenu : GameModeBase {
 	}
 	
 	/// <summary>
-	/// Championship IDs are 1-based, hence selected.Value + 1. At most 16 trophies are set; with
-	/// saved progress, slots beyond the recorded events keep their previous value.
+	/// Championship IDs are 1-based, hence selected.Value + 1. At most 16 trophies are set; slots
+	/// beyond the recorded events are cleared.
 	/// </summary>
 	private void SetChampionship() {
 		GameEntities.ChampionshipProgress progress;
@@ -404,10 +406,8 @@ public class GameModeMainMenu : GameModeBase {
 				}
 			}
 		}
-		else {
-			for (int i = 0; i < 16; i++) {
-				MainMenu.Instance.championship.trophies[i].Set(0);
-			}
+		for (int i = count; i < 16; i++) {
+			MainMenu.Instance.championship.trophies[i].Set(0);
 		}
 	}
 	
@@ -900,15 +900,15 @@ public class GameModeMainMenu : GameModeBase {
 	}
 
 	/// <summary>
-	/// The index is assigned before the comparison below, so index &lt; selectedTruck.Value is
-	/// never true and every change takes the sign = 1 path.
+	/// An index below the loaded truck's slides the truck out the other way and spawns the new
+	/// one from the other side (sign = -1).
 	/// </summary>
 	public void GotoTruck(int index) {
         selectedTruck.Value = index;
 		// Nothing animates or loads when the index equals the truck already loaded, but statistics
 		// are still refreshed.
 		if (index != previousValue) {
-			if (index < selectedTruck.Value) {
+			if (index < previousValue) {
 				sign = -1;
 				SoundManager.Play("slide");
 				if (Generator.Trucks.PlayerTruck != null) {

@@ -331,8 +331,8 @@ public class UIControls : Menu
 	{
 		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
 		{
-			// Opening the picker stores vibration as enabled regardless of the current toggle.
-			Database.SetSystemProperty(Database.SystemPropertyEnum.VibrationEnabled, true);
+			// Opening the picker stores the vibration toggle as it stands.
+			Database.SetSystemProperty(Database.SystemPropertyEnum.VibrationEnabled, vibrationEnabled);
 			Database.SetSystemProperty(Database.SystemPropertyEnum.SteeringSensitivty, sensitivity.Value);
 			_Retrieve();
 			SoundManager.Play("TAP");

@@ -102,8 +102,8 @@ public class UIDragLights : Menu
 	#endregion
 
 	/// <summary>
-	/// Slides the light panel 110 units right relative to its start position; Hide moves it back by
-	/// the same amount.
+	/// Slides the light panel 110 units right relative to its start position; Hide moves it from
+	/// there back to the start.
 	/// </summary>
 	public void Show(float delay, float duration)
 	{
@@ -123,8 +123,8 @@ public class UIDragLights : Menu
 		AnimateScreenPosition.Do(
 			dragInstance.dragLights.gameObject, 
 			EZAnimation.ANIM_MODE.By,
-			originalPosition, 
-			new Vector3(-110, 0, 1), 
+			originalPosition + new Vector3(110, 0, 1), 
+			new Vector3(-110, 0, -1), 
 			EZAnimation.linear, 
 			delay,
 			duration

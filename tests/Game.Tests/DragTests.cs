@@ -28,6 +28,7 @@ public class DragTests : GameTest
 	{
 		Key(KeyCode.Escape);
 		Assert.IsType<GameModeMainMenu>(GameModeMachine.Instance.Mode);
+		Assert.Equal(GameModeMainMenu.GameModeMainMenuState.Truck, GameModeMainMenu.state);
 		Assert.Equal(1, InternalEntities.LevelInfo.Current.OID);
 		Tap("main_single_event");
 		Assert.Equal("Level 1", GameObject.Find("level_name").GetComponent<SpriteText>().Text);
@@ -39,7 +40,12 @@ public class DragTests : GameTest
 		StartDrag();
 		Assert.IsType<GameModeDrag>(GameModeMachine.Instance.Mode);
 		Assert.True(Menu.IsActive("ui_drag"));
-		Assert.Equal(L.PreStage, UIDrag.Instance.dragLights.stageInfo.stage[(int)S.Right]);
+		UIDragLights lights = UIDrag.Instance.dragLights;
+		Assert.Equal(L.PreStage, lights.stageInfo.stage[(int)S.Right]);
+		Vector3 shown = lights.GetComponent<EZScreenPlacement>().screenPos;
+		lights.Hide(0f, 0.5f);
+		Engine.Frames(60);
+		Assert.Equal(shown - new Vector3(110, 0, 1), lights.GetComponent<EZScreenPlacement>().screenPos);
 		AssertBackOnLevelOne();
 	}
 

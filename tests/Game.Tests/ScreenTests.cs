@@ -79,6 +79,7 @@ public class ScreenTests : GameTest
 		Database.GetSystemProperty(Database.SystemPropertyEnum.VibrationEnabled, out p);
 		Assert.False(p.valBool);
 		Assert.Equal("highlight", UIControls.instance.GetText("ui_controls/controls/vibration/off").renderer.material.name);
+		Tap("change_type");
 		Restart();
 		OpenControls();
 		Assert.False(Vibration.vibration);
