@@ -48,10 +48,10 @@ public class GameModeGarage : GameModeBase
 		this.truck = truck;
 	}
 	
-	public GameModeGarage(ChampionshipInfo championShipInfo, CarController truck)
+	public GameModeGarage(ChampionshipInfo championship, CarController truck)
 	{
-		ChampionshipInfo.Current = championShipInfo;
-		this.championshipInfo = championShipInfo;
+		ChampionshipInfo.Current = championship;
+		this.championshipInfo = championship;
 		this.truck = truck;
 	}
 	
@@ -75,7 +75,7 @@ public class GameModeGarage : GameModeBase
             truck.UpdateSuspension();
             TruckLoaded(truck, 0);
 		} else {
-            Generator.Trucks.Create("player", truckInfo, new Vector3(-3f, 1.3f, -1.1f), Quaternion.Euler(0, 180, 0), new CallBackTruckCreated(TruckLoaded), 0);
+            Generator.Trucks.Create("player", truckInfo, new Vector3(-3f, 1.3f, -1.1f), Quaternion.Euler(0, 180, 0), TruckLoaded, 0);
 		}
 	}
 	
@@ -157,8 +157,8 @@ public class GameModeGarage : GameModeBase
 
 		// Delegates are attached through Delayed with the "GameModeGarage" tag, so Close's
 		// RemoveAll cancels them if the mode ends first.
-		Delayed.Skip(new System.Action(SetUpgradeButtonDelegates), 1, "GameModeGarage");
-		Delayed.Skip(new System.Action(SetPartButtonDelegates), 1, "GameModeGarage");
+		Delayed.Skip(SetUpgradeButtonDelegates, 1, "GameModeGarage");
+		Delayed.Skip(SetPartButtonDelegates, 1, "GameModeGarage");
 		
 		int i = 0;
 		// Product identifiers are given by the button's position: 0 = 2x, 1 = 3x, 2 = levels, 3 =
@@ -630,7 +630,7 @@ public class GameModeGarage : GameModeBase
 		
 		// Ratio of current to maximum, e.g. 300 / 400 = 0.75. Float division by a zero maximum
 		// gives NaN or Infinity, not an exception.
-		MenuGarage.Instance.horsepowerProgress.Value = (float)((float)currentHorsepower / (float)maxHorsePower);
+		MenuGarage.Instance.horsepowerProgress.Value = (float)currentHorsepower / maxHorsePower;
 		
 		if (initial) {
 			MenuGarage.Instance.power.SetNumber(currentHorsepower);
@@ -665,13 +665,13 @@ public class GameModeGarage : GameModeBase
 		
 		UpdateHorsePower(false);
 		
-		int oi = 0;
+		int i = 0;
 		foreach(TruckPartButton b in partButtons)
 		{
 			// Each part button takes the upgrade at the same position, so the upgrade list for
 			// this type needs at least as many entries as partButtons; otherwise the indexer
 			// throws.
-			UpgradeInfo u = upgrades[oi++]; // get upgrade for this button
+			UpgradeInfo u = upgrades[i++]; // get upgrade for this button
 			
 			if (replaceLoadedObjects)
 			{
@@ -742,7 +742,7 @@ public class GameModeGarage : GameModeBase
 		
 		UpdateHorsePower(false);
 		
-		Delayed.Add(new System.Action(SetPartButtonDelegates), 0.3f, "GameModeGarage");
+		Delayed.Add(SetPartButtonDelegates, 0.3f, "GameModeGarage");
 	}
 	
 	private void SetUpgradeButtonDelegates()
@@ -938,7 +938,7 @@ public class GameModeGarage : GameModeBase
 				}
 				else
 				{
-					Generator.UI.Confirm((System.Action)null, "Not enough cash", "You need to compete in some events and earn more cash!", "OK");
+					Generator.UI.Confirm(null, "Not enough cash", "You need to compete in some events and earn more cash!", "OK");
 				}
 			}
 		}

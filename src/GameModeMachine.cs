@@ -57,8 +57,8 @@ public class GameModeMachine : MonoBehaviour
 			AllowUpdate = false;
 			AllowFixedUpdate = false;
 			
-			Pausable[] array = (Pausable[])FindObjectsOfType(typeof(Pausable));
-			foreach (Pausable p in array)
+			Pausable[] pausables = (Pausable[])FindObjectsOfType(typeof(Pausable));
+			foreach (Pausable p in pausables)
 			{
 				p.OnPause();
 			}
@@ -72,8 +72,8 @@ public class GameModeMachine : MonoBehaviour
 			AllowUpdate = true;
 			AllowFixedUpdate = true;
 			
-			Pausable[] array = (Pausable[])FindObjectsOfType(typeof(Pausable));
-			foreach (Pausable p in array)
+			Pausable[] pausables = (Pausable[])FindObjectsOfType(typeof(Pausable));
+			foreach (Pausable p in pausables)
 			{
 				p.OnUnpause();
 			}
@@ -294,7 +294,7 @@ public class GameModeMachine : MonoBehaviour
 		if (Database.Profile == null) Database.CreateProfile("Player");
 		
 		SystemProperty language;
-		Database.GetSystemProperty(Database.SystemPropertyEnum .Language, out language);
+		Database.GetSystemProperty(Database.SystemPropertyEnum.Language, out language);
 		
 		// Stores 60 as the measured frame rate, which puts the game in the high tier.
 		// FinishPerformance then schedules DelayedStart for one frame later.
@@ -314,9 +314,9 @@ public class GameModeMachine : MonoBehaviour
 		PlayerPrefs.SetString("ERROR_LOG", string.Empty);
 		
 		EZAnimator[] anims = (EZAnimator[])FindObjectsOfType(typeof(EZAnimator));
-		foreach(EZAnimator v in anims)
+		foreach(EZAnimator anim in anims)
 		{
-			Destroy(v);
+			Destroy(anim);
 		}
 		// Saves before closing so no pending changes are lost. Shrink runs on the closed database.
 		Database.Save();

@@ -15,7 +15,7 @@ public class GameModeMainMenu : GameModeBase {
     private lint selectedTruck;
     private lint selectedLevel;
     private LevelDisplay currentDisplayLevel;
-    private GameObject list;
+    private GameObject target;
     private int initialTruckOID;
 	public CameraPivotChampionship championshipPivot;
 	public Vector3 cameraRotatePosition;
@@ -26,7 +26,7 @@ public class GameModeMainMenu : GameModeBase {
 	private InputBase currentInput = new InputBase();
 	private int previousValue = -1;
 	private GameEntities.ChampionshipResults results;
-	private InternalEntities.ChampionshipInfo championShip;
+	private InternalEntities.ChampionshipInfo championship;
 	private InternalEntities.TruckInfo oldTruck;
 	public string newsContent;
 	public string newsTarget;
@@ -116,7 +116,7 @@ public class GameModeMainMenu : GameModeBase {
 		Database.SetSystemProperty(Database.SystemPropertyEnum.CashBonusNotificationId, id);
 		
 		// Stored after the comparison above, so the next open compares against today.
-		Database.SetSystemProperty(Database.SystemPropertyEnum.DaysPlayed, (long)DateTime.Now.Round(DateTimeExtensions.RoundTo.Day).ToFileTimeUtc());
+		Database.SetSystemProperty(Database.SystemPropertyEnum.DaysPlayed, DateTime.Now.Round(DateTimeExtensions.RoundTo.Day).ToFileTimeUtc());
 
         // Button delegates are attached only after the delayed work, so taps during the first two
         // frames do nothing.
@@ -206,7 +206,7 @@ public class GameModeMainMenu : GameModeBase {
 
 	/// <summary>
 	/// Order matters: UI and camera are created before LoadTrucks, and GotoTruck at the end needs
-	/// cameraRotate and list to position the first truck.
+	/// cameraRotate and target to position the first truck.
 	/// </summary>
 	public override void Open(GameModeMachine m) {    
         SoundManager.Load(SoundGroup.MainMenu);
@@ -217,10 +217,10 @@ public class GameModeMainMenu : GameModeBase {
 		
 		Generator.UI.CreateImmediate("ui_level", "GameModeMainMenu", "ui_level", null, UICameraOrtho.Instance.transform.position + Settings.Instance.UI.TruckSelectionPosition + new Vector3(-11.33f, -2.0f, 1), Quaternion.identity);
 		
-        list = new GameObject("TARGET");	
+        target = new GameObject("TARGET");	
         // Same point the truck is animated back to in TruckLoaded; keep the two in step.
-        list.transform.position = new Vector3(0.8f, -0.3f, -6.4f);
-		cameraRotate = (CameraRotate)Generator.Cameras.CreateRotate("ui_truck_camera", list, list.transform, 10f, false);
+        target.transform.position = new Vector3(0.8f, -0.3f, -6.4f);
+		cameraRotate = (CameraRotate)Generator.Cameras.CreateRotate("ui_truck_camera", target, target.transform, 10f, false);
         cameraRotate.idealYAngle = 4f;
         cameraRotate.useIdealYAngle = true;
         cameraRotate.defaultFov = 33f;
@@ -260,7 +260,6 @@ public class GameModeMainMenu : GameModeBase {
 		MainMenu.Instance.btnExit.AddInputDelegate(ExitDelegate);
 		currentInput.AddInputDelegate(InputDelegate);
 		currentInput.AddSwipeDelegate(OnSwipe);
-        Vector3 originWorld = UICameraOrtho.Instance.camera.ScreenToWorldPoint(Vector3.zero);
 
         this.LoadTrucks();
         this.LoadLevels();
@@ -484,27 +483,27 @@ public class GameModeMainMenu : GameModeBase {
         if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP) {
             SoundManager.Play("TAP");
             if (Database.FindUnfinishedChampionship(MainMenu.Instance.championship.selected.Value + 1, out results)) {
-                if (Database.Championship(MainMenu.Instance.championship.selected.Value + 1, out championShip)) {
+                if (Database.Championship(MainMenu.Instance.championship.selected.Value + 1, out championship)) {
                     if (results.truck != Database.Profile.truck) {
                         Database.Truck(results.truck, out oldTruck);
                         if (results.truck > 0) {
                             Generator.UI.Confirm(this.ResumeChampionship, "Resume Championship", "The current championship was entered using a different truck, you can continue using the old truck or start over with your selected truck.", "CONTINUE", "START OVER");
                         }
                         else {
-                            GameModeMachine.Instance.Mode = new GameModeChampionship(championShip, results);
+                            GameModeMachine.Instance.Mode = new GameModeChampionship(championship, results);
                         }
                     }
                     else {
-                        GameModeMachine.Instance.Mode = new GameModeChampionship(championShip, results);
+                        GameModeMachine.Instance.Mode = new GameModeChampionship(championship, results);
                     }
                 }
             }
-            else if (Database.Championship(MainMenu.Instance.championship.selected.Value + 1, out championShip)) {
-                GameModeMachine.Instance.Mode = new GameModeChampionship(championShip);
+            else if (Database.Championship(MainMenu.Instance.championship.selected.Value + 1, out championship)) {
+                GameModeMachine.Instance.Mode = new GameModeChampionship(championship);
             }
 			// Set after the mode switch is requested, and also when the confirm dialog is still
 			// open.
-			InternalEntities.ChampionshipInfo.Current = championShip;
+			InternalEntities.ChampionshipInfo.Current = championship;
         }
     }
 
@@ -515,12 +514,12 @@ public class GameModeMainMenu : GameModeBase {
     private void ResumeChampionship(bool answer) {
         if (answer) {
             Database.Profile.truck = oldTruck.OID;
-			GameModeMachine.Instance.Mode = new GameModeChampionship(championShip, results);
+			GameModeMachine.Instance.Mode = new GameModeChampionship(championship, results);
         }
 		else {
 			results.finished = System.DateTime.Now;
             Database.SIAQODB.StoreObject(results);
-            GameModeMachine.Instance.Mode = new GameModeChampionship(championShip);
+            GameModeMachine.Instance.Mode = new GameModeChampionship(championship);
 		}
     }
 
@@ -762,7 +761,7 @@ public class GameModeMainMenu : GameModeBase {
 		Store.OnProductListReceived -= ProductListReceived;
 		UINews.Cancel();
 
-		Generator.Cameras.ClearAllFromOwner(list);
+		Generator.Cameras.ClearAllFromOwner(target);
 		Generator.Trucks.ClearAll();
 		Generator.Objects.ClearAllFromType("display_level");
 		Generator.Objects.ClearAllFromType("GameModeMainMenu");
@@ -990,7 +989,7 @@ public class GameModeMainMenu : GameModeBase {
         Database.FindTruckHorsePower(truckList[selectedTruck.Value], 4, out maxHorsePower);
         // Bar value is the truck's horsepower divided by its horsepower at level 4, e.g. 300 / 400
         // gives 0.75.
-        MainMenu.Instance.horsePower.Value = (float)truckMaxHorsePower/(float)maxHorsePower;
+        MainMenu.Instance.horsePower.Value = (float)truckMaxHorsePower/maxHorsePower;
 		MainMenu.Instance.power.SetNumber(truckMaxHorsePower);
     }
 
@@ -1071,7 +1070,7 @@ public class GameModeMainMenu : GameModeBase {
 		if (selectedValue != previousValue) {
 			Generator.Trucks.ClearAll();
 					
-	        Generator.Trucks.Create("truck_list_selection_" + selectedValue, truckList[selectedValue], list.transform.position + cameraRotate.transform.right * (float)sign * 10, list.transform.rotation, TruckLoaded, selectedValue);
+	        Generator.Trucks.Create("truck_list_selection_" + selectedValue, truckList[selectedValue], target.transform.position + cameraRotate.transform.right * sign * 10, target.transform.rotation, TruckLoaded, selectedValue);
 			
 			// The previous truck's assets are freed and a generation-0 collection forced after
 			// each swap.

@@ -179,7 +179,7 @@ public class UIControls : Menu
 				text.renderer.material = normalText;
 			}
 
-			i++;;
+			i++;
 		}
 	}
 
