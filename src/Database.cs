@@ -112,7 +112,7 @@ public static class Database {
 	/// Any difference between the saved PlayerPrefs version (default 1.0) and iPhoneExtra.Version
 	/// clears the rate-button flag.
 	/// </summary>
-	private static void ResetVerionSettings() {
+	private static void ResetVersionSettings() {
 		if ( PlayerPrefs.GetFloat("Version", 1.0f) != iPhoneExtra.Version )	
 		{
 			SetSystemProperty(SystemPropertyEnum.RateButtonPressed, false);
@@ -257,7 +257,7 @@ public static class Database {
 	
 	/// <summary>
 	/// Destructive. It drops every stored Profile and clears all PlayerPrefs, including the
-	/// "Version" key that Update and ResetVerionSettings read. It then builds a fresh save: 150,000
+	/// "Version" key that Update and ResetVersionSettings read. It then builds a fresh save: 150,000
 	/// cash, truck 1 and level 1, one SystemProperty per setting with four defaults, seeded drag
 	/// times, unlocks, attached upgrades and empty championship progress.
 	/// </summary>
@@ -278,7 +278,7 @@ public static class Database {
 		
         // Creates one SystemProperty for each OID from 1 to 18, matching SystemPropertyEnum from
         // MusicVolume up to but not including Count.
-        for (int i = 1; i < 19; i++)
+        for (int i = (int)SystemPropertyEnum.MusicVolume; i < (int)SystemPropertyEnum.Count; i++)
         {
 			GameEntities.SystemProperty sp = new GameEntities.SystemProperty();
 			sp.OID = i;
@@ -555,7 +555,7 @@ public static class Database {
 		var allTrucks = from t in SIAQODBI.Cast<InternalEntities.TruckInfo>() orderby t.cost, t.index select t;
 		savedTrucks = allTrucks.ToArray();
 		
-		InternalEntities.TruckInfo[] unlockedTrucks = new InternalEntities.TruckInfo[0];
+		InternalEntities.TruckInfo[] unlockedTrucks;
 		FindUnlockedTrucks(out unlockedTrucks);
 		
 		List<InternalEntities.TruckInfo> availableTrucks = new List<InternalEntities.TruckInfo>();
@@ -619,15 +619,15 @@ public static class Database {
 	/// order.
 	/// </summary>
 	public static bool Trucks(GameEntities.ChampionshipEntrant[] entrants, out InternalEntities.TruckInfo[] trucks) {
-		int[] ints = new int[entrants.Length];
+		int[] truck_oids = new int[entrants.Length];
 		for ( int i = 0; i < entrants.Length; i++ ) {
-			ints[i] = entrants[i].truck;
+			truck_oids[i] = entrants[i].truck;
 		}
 		List<InternalEntities.TruckInfo> results = new List<InternalEntities.TruckInfo>();
 		InternalEntities.TruckInfo[] allTrucks;
 		Trucks(out allTrucks);
 		foreach ( InternalEntities.TruckInfo truck in allTrucks ) {
-			foreach ( int oid in ints ) {
+			foreach ( int oid in truck_oids ) {
 				if ( oid == truck.OID ) {
 					results.Add(truck);
 				}
@@ -685,9 +685,8 @@ public static class Database {
 	}
 	
 	public static bool Truck(string displayName, out InternalEntities.TruckInfo truck) {
-		var cTruck = (from t in SIAQODBI.Cast<InternalEntities.TruckInfo>() where t.displayName == displayName select t).FirstOrDefault();
-		truck = cTruck;
-		return cTruck != null;
+		truck = (from t in SIAQODBI.Cast<InternalEntities.TruckInfo>() where t.displayName == displayName select t).FirstOrDefault();
+		return truck != null;
 	}
 	
 	public static bool Events(int championship_oid, out InternalEntities.EventInfo[] results) {
@@ -707,15 +706,13 @@ public static class Database {
 	}
 	
 	public static bool Truck(int oid, out InternalEntities.TruckInfo truck) {
-		var result = (from t in SIAQODBI.Cast<InternalEntities.TruckInfo>() where t.OID == oid select t).FirstOrDefault();
-		truck = result;
+		truck = (from t in SIAQODBI.Cast<InternalEntities.TruckInfo>() where t.OID == oid select t).FirstOrDefault();
 		return truck != null;
 	}
 	
 	public static bool TruckIdent(int productIdentifier, out InternalEntities.TruckInfo truck) 
 	{
-	    var result = (from t in SIAQODBI.Cast<InternalEntities.TruckInfo>() where t.purchaseKey == productIdentifier select t).FirstOrDefault();
-	    truck = result;
+	    truck = (from t in SIAQODBI.Cast<InternalEntities.TruckInfo>() where t.purchaseKey == productIdentifier select t).FirstOrDefault();
 	    return truck != null;
 		
 	}
@@ -862,21 +859,18 @@ public static class Database {
 	}
 	
 	public static bool Upgrade(int upgrade_oid, out InternalEntities.UpgradeInfo upgrade) {
-		InternalEntities.UpgradeInfo u = SIAQODBI.Cast<InternalEntities.UpgradeInfo>().FirstOrDefault(ui => ui.OID == upgrade_oid);
-		upgrade = u;
+		upgrade = SIAQODBI.Cast<InternalEntities.UpgradeInfo>().FirstOrDefault(ui => ui.OID == upgrade_oid);
 		return upgrade != null;
 	}
 	
 	public static bool Upgrade(UpgradeType type, int index, out InternalEntities.UpgradeInfo upgrade) {
 		int type_int = (int)type;
-		InternalEntities.UpgradeInfo u = SIAQODBI.Cast<InternalEntities.UpgradeInfo>().FirstOrDefault(ui => ui.type == type_int && ui.index == index);
-		upgrade = u;
+		upgrade = SIAQODBI.Cast<InternalEntities.UpgradeInfo>().FirstOrDefault(ui => ui.type == type_int && ui.index == index);
 		return upgrade != null;
 	}
 	
 	public static bool Upgrade(int type, int index, out InternalEntities.UpgradeInfo upgrade) {
-		InternalEntities.UpgradeInfo u = SIAQODBI.Cast<InternalEntities.UpgradeInfo>().FirstOrDefault(ui => ui.type == type && ui.index == index);
-		upgrade = u;
+		upgrade = SIAQODBI.Cast<InternalEntities.UpgradeInfo>().FirstOrDefault(ui => ui.type == type && ui.index == index);
 		return upgrade != null;
 	}
 	
@@ -919,13 +913,14 @@ public static class Database {
 	}
 	
 	/// <summary>
-	/// At least one attached upgrade of this type must exist for the truck, otherwise all is null.
+	/// At least one attached upgrade of this type must exist for the truck, otherwise attached is
+	/// null.
 	/// </summary>
 	public static bool FindAttachedUpgrade(UpgradeType type, InternalEntities.TruckInfo truck, out InternalEntities.UpgradeInfo upgrade) {
 		int truck_oid = truck.OID;
 		int type_value = (int)type;
-		var all = (from u in SIAQODB.Cast<GameEntities.UpgradeAttached>() where u.truck == truck_oid && u.type == type_value select u).FirstOrDefault();
-		Upgrade(all.upgrade, out upgrade);
+		var attached = (from u in SIAQODB.Cast<GameEntities.UpgradeAttached>() where u.truck == truck_oid && u.type == type_value select u).FirstOrDefault();
+		Upgrade(attached.upgrade, out upgrade);
 		return upgrade != null;
 	}
 	
@@ -941,9 +936,9 @@ public static class Database {
 			SIAQODB.Delete(g);
 		}
 		
-		GameEntities.UpgradeAttached g2 = new GameEntities.UpgradeAttached(truck, upgrade.OID, upgrade.type, upgrade.index);
-		g2.iapIdent = iapIdent;
-		SIAQODB.StoreObject(g2);
+		GameEntities.UpgradeAttached attached = new GameEntities.UpgradeAttached(truck, upgrade.OID, upgrade.type, upgrade.index);
+		attached.iapIdent = iapIdent;
+		SIAQODB.StoreObject(attached);
 		return true;
 	}
 	
@@ -1058,18 +1053,18 @@ public static class Database {
 	public static bool FindChampionshipEntrants(int results_oid, out InternalEntities.TruckInfo[] results, InternalEntities.TruckInfo profileTruck) {
 		var entrants = from e in siaqodb.Cast<GameEntities.ChampionshipEntrant>() where e.results == results_oid orderby e.points descending select e;
 		GameEntities.ChampionshipEntrant[] entrants_array = entrants.ToArray();
-		List<GameEntities.ChampionshipEntrant> techTruckEntrants = new List<GameEntities.ChampionshipEntrant>();
+		List<GameEntities.ChampionshipEntrant> otherEntrants = new List<GameEntities.ChampionshipEntrant>();
 		foreach ( GameEntities.ChampionshipEntrant ce in entrants_array ) {
 			if ( ce.truck != profileTruck.OID ) {
-				techTruckEntrants.Add(ce);
+				otherEntrants.Add(ce);
 			}
 		}
 	
-		if ( techTruckEntrants.ToArray().Length != 0 ) {
-			Database.Trucks(techTruckEntrants.ToArray(), out results);
+		if ( otherEntrants.ToArray().Length != 0 ) {
+			Database.Trucks(otherEntrants.ToArray(), out results);
 			for ( int i = 0; i < results.Length; i++ ) {
 				int truck = results[i].OID;
-				GameEntities.ChampionshipEntrant entrant = techTruckEntrants.First(e => e.truck == truck);
+				GameEntities.ChampionshipEntrant entrant = otherEntrants.First(e => e.truck == truck);
 				results[i].difficulty = entrant.difficulty;
 				results[i].prevDifficulty = entrant.prevDifficulty;
 			}
@@ -1242,8 +1237,7 @@ public static class Database {
 	}
 	
 	public static void Shrink() {
-		string db = string.Empty;
-		db = Application.streamingAssetsPath + "/Database/";
+		string db = Application.streamingAssetsPath + "/Database/";
 		SiaqodbUtil.Shrink(db + "/Internal/", ShrinkType.ForceClaimSpace);
 		SiaqodbUtil.Shrink(Application.persistentDataPath + "/Database/External/", ShrinkType.ForceClaimSpace);
 	}
@@ -1416,9 +1410,8 @@ public static class Database {
 	}
 	
 	public static bool Level(int oid, out InternalEntities.LevelInfo level) {
-		InternalEntities.LevelInfo l = siaqodbInternal.Cast<InternalEntities.LevelInfo>().FirstOrDefault(li => li.OID == oid);
-		level = l;
-		return l != null;
+		level = siaqodbInternal.Cast<InternalEntities.LevelInfo>().FirstOrDefault(li => li.OID == oid);
+		return level != null;
 	}
 	
 	public static bool Levels(out LevelInfo[] levels) {
@@ -1435,9 +1428,8 @@ public static class Database {
 	/// a single row per level, so that row is the only one.
 	/// </summary>
 	public static bool FindBestFreestyleResult(int level_oid, out GameEntities.FreestyleResult result) {
-		GameEntities.FreestyleResult fr = SIAQODB.Cast<GameEntities.FreestyleResult>().FirstOrDefault(f => f.level == level_oid);
-		result = fr;
-		return fr != null;
+		result = SIAQODB.Cast<GameEntities.FreestyleResult>().FirstOrDefault(f => f.level == level_oid);
+		return result != null;
 	}
 	
 	public static bool FindBestDragResults(GameEntities.DragRound round, int selectTop, out GameEntities.DragResult[] results) {
@@ -1512,16 +1504,16 @@ public static class Database {
 		IEnumerable<GameEntities.DragResult> all = from dr in siaqodb.Cast<GameEntities.DragResult>() where dr.round == round orderby dr.OID select dr;
 		if(all.Count()%2 == 0 ) {
 			List<GameEntities.DragResult> allList = all.ToList();
-			List<GameEntities.DragResult> top4 = new List<GameEntities.DragResult>();
+			List<GameEntities.DragResult> winners = new List<GameEntities.DragResult>();
 			// all.Count() re-queries the store on each iteration.
 			for ( int i = 0; i < all.Count(); i += 2 ) {
 				if ( allList[i].splitTotal < allList[i+1].splitTotal ) {
-					top4.Add(allList[i]);
+					winners.Add(allList[i]);
 				} else {
-					top4.Add(allList[i+1]);
+					winners.Add(allList[i+1]);
 				}
 			}
-			results = top4.ToArray();
+			results = winners.ToArray();
 		} else {
 			results = null;
 		}
@@ -1643,15 +1635,13 @@ public static class Database {
 	}
 	
 	public static bool GetReplay(string name, out GameEntities.ReplayData result) {
-		GameEntities.ReplayData r = SIAQODB.Cast<GameEntities.ReplayData>().FirstOrDefault(rd => rd.name == name);
-		result = r;
-		return r != null;
+		result = SIAQODB.Cast<GameEntities.ReplayData>().FirstOrDefault(rd => rd.name == name);
+		return result != null;
 	}
 	
 	public static bool GetReplay(int oid, out GameEntities.ReplayData result) {
-		GameEntities.ReplayData r = SIAQODB.Cast<GameEntities.ReplayData>().FirstOrDefault(rd => rd.OID == oid);
-		result = r;
-		return r != null;
+		result = SIAQODB.Cast<GameEntities.ReplayData>().FirstOrDefault(rd => rd.OID == oid);
+		return result != null;
 	}
 	
 	public static void DeleteReplay(string name) {

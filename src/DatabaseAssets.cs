@@ -1183,19 +1183,19 @@ public class DatabaseAssets : MonoBehaviour
 		Database.SIAQODBI.StoreObject(upgrade);
 
 		// Championships and levels. Levels get OIDs 1 to 16 from levelId, and championships get 1
-		// and 2 from id2. Each level stores its championship's OID, so a championship must have
-		// its OID before its levels are built.
+		// and 2 from championshipId. Each level stores its championship's OID, so a championship
+		// must have its OID before its levels are built.
 		ChampionshipInfo championship;
 		LevelInfo level;
 		EventInfo eventInfo;
 		
 		int levelId = 1;
-		int id2 = 1;
+		int championshipId = 1;
 		
 		// #### CHAMPIONSHIP 1 ####		
 		// CHAMPIONSHIP 1
 		championship = new ChampionshipInfo();
-		championship.OID = id2++;
+		championship.OID = championshipId++;
 		championship.championshipName = "M X Tour West";
 		championship.logo = "logo_monsterxtour";
 		// Championship points and positionEarnings each hold 12 entries, one per finishing
@@ -1598,7 +1598,7 @@ public class DatabaseAssets : MonoBehaviour
 		
 		// CHAMPIONSHIP 2
 		championship = new ChampionshipInfo();
-		championship.OID = id2++;
+		championship.OID = championshipId++;
 		championship.championshipName = "M X Tour West";
 		championship.logo = "logo_monsterxtour";
 		championship.points = new int[] {25, 18, 10, 7, 6, 5, 3, 1, 0, 0, 0, 0};
