@@ -984,13 +984,13 @@ public class GameModeMainMenu : GameModeBase {
 
     private void UpdateHorsePower() {
         int maxHorsePower;
-		int truckMaxHorsePower;
-        Database.FindTruckHorsePower(truckList[selectedTruck.Value], out truckMaxHorsePower);
+		int truckHorsePower;
+        Database.FindTruckHorsePower(truckList[selectedTruck.Value], out truckHorsePower);
         Database.FindTruckHorsePower(truckList[selectedTruck.Value], 4, out maxHorsePower);
         // Bar value is the truck's horsepower divided by its horsepower at level 4, e.g. 300 / 400
         // gives 0.75.
-        MainMenu.Instance.horsePower.Value = (float)truckMaxHorsePower/maxHorsePower;
-		MainMenu.Instance.power.SetNumber(truckMaxHorsePower);
+        MainMenu.Instance.horsePower.Value = (float)truckHorsePower/maxHorsePower;
+		MainMenu.Instance.power.SetNumber(truckHorsePower);
     }
 
     /// <summary>

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The garage's jobs (issue 6), entered from the main menu with the first truck bought.
+/// The garage's jobs, entered from the main menu with the first truck bought.
 /// </summary>
 public class GarageTests : GameTest
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The main menu's jobs (issue 5), from a fresh profile that buys the first truck.
+/// The main menu's jobs, from a fresh profile that buys the first truck.
 /// </summary>
 public class MainMenuTests : GameTest
 {
