@@ -29,7 +29,7 @@ public class UIGarageBuyEverything : Menu
 		Visibility = false;
 		if (result == Store.StoreResultEnum.Failed)
 		{
-			Generator.UI.Confirm((System.Action)null, "Failed Transaction", message, "OK");
+			Generator.UI.Confirm(null, "Failed Transaction", message, "OK");
 		}
 	}
 	
